@@ -6,7 +6,6 @@ using System.Web.UI.HtmlControls;
 using NsCAPDAL;
 using System.Security.Cryptography;
 using Ajax;
-using RegExpression;
 
 
 public partial class HolidaysMaster : System.Web.UI.Page

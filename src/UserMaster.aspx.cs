@@ -10,6 +10,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Text;
 using NsCAPDAL;
 using System.Web.SessionState;
+using Ajax;
 
 public partial class UserMaster : System.Web.UI.Page
 {

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using NB.Logging;
 using NsCAPDAL;
 
 public partial class YearsMaster : System.Web.UI.Page

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Text;
 using NsCAPDAL;
-using RegExpression;
 
 public partial class Admin_exportdata : System.Web.UI.Page
 {

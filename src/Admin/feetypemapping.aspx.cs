@@ -13,11 +13,7 @@ using System.Data.SqlClient;
 /// <summary>
 /// Page that groups fee types under main heads for a course, batch, year and admission type.
 /// </summary>
-public class Admin_feetypemapping : System.Web.UI.Page {
-
-    protected DropDownList ddlBatch;
-    protected DropDownList ddlCourse;
-    protected DropDownList ddlAdmissionType;
+public partial class Admin_feetypemapping : System.Web.UI.Page {
 
     private CAPAdminDAL objAdmin;
 

@@ -15,7 +15,7 @@ using System.Data.SqlClient;
 /// Page for saving, listing and removing staff working hours per shift and day; all work is done
 /// through Ajax methods.
 /// </summary>
-public class Admin_staffworkinghours : System.Web.UI.Page {
+public partial class Admin_staffworkinghours : System.Web.UI.Page {
 
     private CAPAdminDAL objDal;
 

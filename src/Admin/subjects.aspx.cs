@@ -10,25 +10,6 @@ using System.Text;
 
 public partial class Admin_subjects : System.Web.UI.Page
 {
-    #region Code from Designer
-    /// <summary>
-    /// ddlDepartment control.
-    /// </summary>
-    /// <remarks>
-    /// Auto-generated field.
-    /// To modify move field declaration from designer file to code-behind file.
-    /// </remarks>
-    protected global::System.Web.UI.WebControls.DropDownList ddlDepartment;
-
-    /// <summary>
-    /// ddlElective control.
-    /// </summary>
-    /// <remarks>
-    /// Auto-generated field.
-    /// To modify move field declaration from designer file to code-behind file.
-    /// </remarks>
-    protected global::System.Web.UI.WebControls.DropDownList ddlElective;
-    #endregion
     /// <summary>
     /// Each Ajax method creates its own instance before use, because the one set in Page_Load
     /// exists only on the first, non-postback request.

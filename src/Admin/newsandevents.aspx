@@ -128,8 +128,8 @@
                 </div>
                 <div class="clearBoth">
                 </div>
-                <input type="hidden" id="HdnAllowEdit" />
-                <input type="hidden" id="HdnAllowDelete" />
+                <input type="hidden" id="HdnAllowEdit" value="true" />
+                <input type="hidden" id="HdnAllowDelete" value="true" />
                 <input type="hidden" id="hdnSNo" value="0" />
             </td>
         </tr>

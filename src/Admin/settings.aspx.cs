@@ -18,10 +18,7 @@ using System.Data.SqlClient;
 /// script and builds a fresh data-access object per call, since the field is not kept between
 /// requests.
 /// </summary>
-public class Admin_settings : System.Web.UI.Page {
-
-    protected ASP.coursebranchsemester_ascx CourseBranchSemester1;
-    protected DropDownList ddlSRCourse;
+public partial class Admin_settings : System.Web.UI.Page {
 
     private CAPAdminDAL objDal;
 

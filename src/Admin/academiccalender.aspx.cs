@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using NsCAPDAL;
 using System.Security.Cryptography;
 using Ajax;
-using RegExpression;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

@@ -1,0 +1,347 @@
+using System;
+using System.Data;
+using Npgsql;
+
+namespace NsCAPDAL
+{
+    /// <summary>Data access for the admin pages.</summary>
+    public class CAPAdminDAL : CAPDALBase
+    {
+        #region Courses, branches, years, semesters, departments
+        /// <summary>Courses in table 0 (CourseId, CourseName). No caller passes true; the flag is kept for them.</summary>
+        public DataTableCollection GetCourses(bool allCourses)
+        {
+            DataSet dataSet = GetDataSet("select CourseId, CourseName from tblCourses order by CourseId");
+            return dataSet == null ? null : dataSet.Tables;
+        }
+
+        public DataSet GetBranches(int courseId)
+        {
+            return GetDataSet("select BranchId, BranchName from tblBranches where CourseId=@p0 order by BranchId", courseId);
+        }
+
+        public DataTable GetYearDetails(int courseId)
+        {
+            return GetTable("select YearId, YearName from tblYears where CourseId=@p0 order by YearId", courseId);
+        }
+
+        public DataTable GetYearsByCourseId(int courseId)
+        {
+            return GetYearDetails(courseId);
+        }
+
+        public DataTable getSemesters(int courseId)
+        {
+            return GetTable("select SemesterId, SemesterName, YearId, Batch, Regulation, accyear from tblSemesters where CourseId=@p0 order by SemesterId", courseId);
+        }
+
+        /// <summary>0 gives every department.</summary>
+        public DataTable GetDepartments(int departmentId)
+        {
+            return GetTable("select DepartmentId, DepartmentName from tblDepartments where @p0=0 or DepartmentId=@p0 order by DepartmentName", departmentId);
+        }
+
+        public DataTable GetMBAElectiveAreas()
+        {
+            return GetTable("select ElectiveId, ElectiveArea from tblElectiveAreas order by ElectiveId");
+        }
+
+        /// <summary>Regulations used by a course's semesters.</summary>
+        public DataTable GetRegulations(int courseId)
+        {
+            return GetTable("select distinct Regulation from tblSemesters where CourseId=@p0 and coalesce(Regulation,'')<>'' order by Regulation", courseId);
+        }
+        #endregion
+
+        #region Subjects
+        public DataTable GetAllLabSubjects()
+        {
+            return GetTable("select distinct SubjectCode from tblSubjects where SubjectType='L' order by SubjectCode");
+        }
+
+        /// <summary>
+        /// Stores the rows of an imported sheet as subjects of the course and regulation; Branch and
+        /// Semester are names of that course's branch (empty for none) and semester.
+        /// </summary>
+        public string ImportSubjectsData(int courseId, string regulation, DataTable subjects, string sessionId)
+        {
+            string missing = null;
+            string result = Execute(delegate(NpgsqlConnection connection)
+            {
+                foreach (DataRow row in subjects.Rows)
+                {
+                    object semesterId = Command(connection, "select SemesterId from tblSemesters where CourseId=@p0 and SemesterName=@p1", courseId, row["Semester"]).ExecuteScalar();
+                    object branchId = row["Branch"].ToString() == "" ? 0 : Command(connection, "select BranchId from tblBranches where CourseId=@p0 and BranchName=@p1", courseId, row["Branch"]).ExecuteScalar();
+                    if (semesterId == null || branchId == null)
+                    {
+                        missing = "No such branch or semester: " + row["Branch"] + " " + row["Semester"];
+                        throw new ArgumentException(missing);
+                    }
+                    Command(connection, "insert into tblSubjects(SubjectCode, CourseId, BranchId, SemesterId, SubjectName, ShortForm, SubjectType, Credits, SessionsPerWeek, NoOfUnits, Regulation, intmaxmarks, intpassmarks, totalintmaxmarks, totalintpassmarks, extmaxmarks, extpassmarks, fullmaxmarks, totalpassmarks, displayorder) values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p11,@p12,@p13,@p14,@p11+@p13,@p15,@p16)",
+                        row["SubjectCode"], courseId, branchId, semesterId, row["SubjectFullName"], row["ShortName"], row["SubjectType"], row["Credits"], row["NoOfSessions"], row["Units"], regulation,
+                        row["InternalMaxMarks"], row["InterPassMarks"], row["ExternalMaxMarks"], row["ExternalPassMarks"], row["TotalPassMarks"], row["displayorder"]).ExecuteNonQuery();
+                }
+            });
+            return missing ?? result;
+        }
+        #endregion
+
+        #region Events
+        /// <summary>Events of one day (date as dd-MMM-yyyy): SerialNo, EventName, EventTime.</summary>
+        public DataTable GetEvents(string date)
+        {
+            return GetTable("select SerialNo, EventName, EventTime from tblEvents where EventDate=@p0 order by SerialNo", ToDate(date));
+        }
+
+        /// <summary>Adds an event when serialNo is 0, else changes that event.</summary>
+        public string InsertEvent(string date, string time, string name, int serialNo)
+        {
+            if (serialNo == 0)
+            {
+                return Execute("insert into tblEvents(EventDate, EventTime, EventName) values(@p0,@p1,@p2)", ToDate(date), time, name);
+            }
+            return Execute("update tblEvents set EventDate=@p0, EventTime=@p1, EventName=@p2 where SerialNo=@p3", ToDate(date), time, name, serialNo);
+        }
+
+        public string DeleteEvent(string date, int serialNo)
+        {
+            return Execute("delete from tblEvents where EventDate=@p0 and SerialNo=@p1", ToDate(date), serialNo);
+        }
+
+        public DataTable GetNewsEvents()
+        {
+            return GetTable("select Slno, EventDesc from tblNewsEvents order by Slno");
+        }
+
+        /// <summary>Mode I inserts, U updates and D deletes the news event serialNo.</summary>
+        public string InsertUpdateDeleteNewsEvent(int serialNo, string eventDesc, string mode)
+        {
+            switch (mode)
+            {
+                case "I":
+                    return Execute("insert into tblNewsEvents(EventDesc) values(@p0)", eventDesc);
+                case "U":
+                    return Execute("update tblNewsEvents set EventDesc=@p0 where Slno=@p1", eventDesc, serialNo);
+                default:
+                    return Execute("delete from tblNewsEvents where Slno=@p0", serialNo);
+            }
+        }
+        #endregion
+
+        #region Seats
+        /// <summary>Seat types offered for admission: SeatType (name), SeatTypeValue (code).</summary>
+        public DataTable ShowSeatTypes()
+        {
+            return GetTable("select SeatType, SeatTypeValue from tblSeatTypes order by SeatType");
+        }
+
+        public string InsertUpdateSeatDetails(char mode, int sNo, int courseId, int branchId, int convenerSeats, int managementSeats, char admissionType)
+        {
+            if (mode == 'I')
+            {
+                return Execute("insert into tblSeats(CourseId, BranchId, ConvenerSeats, ManagementSeats, AdmissionType) values(@p0,@p1,@p2,@p3,@p4)", courseId, branchId, convenerSeats, managementSeats, admissionType);
+            }
+            return Execute("update tblSeats set CourseId=@p0, BranchId=@p1, ConvenerSeats=@p2, ManagementSeats=@p3, AdmissionType=@p4 where SNo=@p5", courseId, branchId, convenerSeats, managementSeats, admissionType, sNo);
+        }
+
+        /// <summary>Seats of a course, of one branch or (0) of all.</summary>
+        public DataTable GetSeatDetails(int courseId, int branchId)
+        {
+            return GetTable("select s.SNo, coalesce(b.BranchName,'') as BranchName, s.AdmissionType, s.ConvenerSeats, s.ManagementSeats, s.CourseId, s.BranchId from tblSeats s left join tblBranches b on b.BranchId=s.BranchId where s.CourseId=@p0 and (@p1=0 or s.BranchId=@p1) order by s.SNo", courseId, branchId);
+        }
+
+        public string DeleteSeatDetails(int sNo)
+        {
+            return Execute("delete from tblSeats where SNo=@p0", sNo);
+        }
+        #endregion
+
+        #region Class rooms and labs
+        /// <summary>
+        /// Saves a room: SubjectType T is a class room (sNo 0 adds, else changes that room); L is a lab
+        /// room whose lab subjects are the comma-separated labCodes, replacing those of oldRoomNo.
+        /// </summary>
+        public string InsertUpdateClassRoom(int sNo, string roomNo, int courseId, int yearId, char subjectType, string labCodes, int noOfBenches, int noOfRows, int noOfColumns, int branchId, string oldRoomNo, int sectionId)
+        {
+            if (subjectType == 'T')
+            {
+                if (sNo == 0)
+                {
+                    return Execute("insert into tblClassRooms(RoomNo, CourseId, YearId, BranchId, SectionId, Benches, BenchRows, BenchColumns) values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7)", roomNo, courseId, yearId, branchId, sectionId, noOfBenches, noOfRows, noOfColumns);
+                }
+                return Execute("update tblClassRooms set RoomNo=@p0, CourseId=@p1, YearId=@p2, BranchId=@p3, SectionId=@p4, Benches=@p5, BenchRows=@p6, BenchColumns=@p7 where RoomId=@p8", roomNo, courseId, yearId, branchId, sectionId, noOfBenches, noOfRows, noOfColumns, sNo);
+            }
+            return Execute(delegate(NpgsqlConnection connection)
+            {
+                Command(connection, "delete from tblLabRooms where RoomNo=@p0 and CourseId=@p1", oldRoomNo ?? roomNo, courseId).ExecuteNonQuery();
+                foreach (string code in (labCodes ?? "").Split(','))
+                {
+                    if (code.Trim() != "")
+                    {
+                        Command(connection, "insert into tblLabRooms(RoomNo, CourseId, SubjectCode) values(@p0,@p1,@p2)", roomNo, courseId, code.Trim()).ExecuteNonQuery();
+                    }
+                }
+            });
+        }
+
+        public DataTable GetClassRooms(char subjectType)
+        {
+            return GetTable("select r.RoomId, r.RoomNo, c.CourseName, coalesce(b.BranchName,'') as Branch, y.YearName, r.SectionId, r.Benches, r.BenchRows, r.BenchColumns, r.CourseId, r.BranchId, r.YearId from tblClassRooms r join tblCourses c on c.CourseId=r.CourseId left join tblBranches b on b.BranchId=r.BranchId left join tblYears y on y.YearId=r.YearId order by r.RoomId");
+        }
+
+        /// <summary>Table 0: lab rooms (RoomNo, CourseId, CourseName); table 1: their labs (RoomNo, CourseId, SubjectCode, LabName).</summary>
+        public DataSet GetLabRooms()
+        {
+            return GetDataSet("select distinct l.RoomNo, l.CourseId, c.CourseName from tblLabRooms l join tblCourses c on c.CourseId=l.CourseId order by l.RoomNo;" +
+                " select l.RoomNo, l.CourseId, l.SubjectCode, coalesce((select min(s.SubjectName) from tblSubjects s where s.SubjectCode=l.SubjectCode), l.SubjectCode) as LabName from tblLabRooms l order by l.SubjectCode");
+        }
+
+        /// <summary>Deletes class room roomId, or with roomId 0 the lab room roomNo.</summary>
+        public string DeleteClassRoom(int roomId, string roomNo)
+        {
+            if (roomId > 0)
+            {
+                return Execute("delete from tblClassRooms where RoomId=@p0", roomId);
+            }
+            return Execute("delete from tblLabRooms where RoomNo=@p0", roomNo);
+        }
+        #endregion
+
+        #region Users
+        public DataTable GetUserLevels()
+        {
+            return GetTable("select LevelId, LevelName from tblUserLevels order by LevelId");
+        }
+
+        /// <summary>
+        /// Employees of a type (and department, 0 = all, and name part) without a login when
+        /// newOrExist is true, else those with one, with their login, password and level.
+        /// </summary>
+        public DataTable GetEmployeesWithLevels(bool newOrExist, char employeeType, string employeeName, int departmentId)
+        {
+            return GetTable("select e.EmployeeId, e.EmployeeCode, e.EmployeeName, coalesce(u.UserName,'') as UserName, u.Password, u.LevelId, l.LevelName from tblEmployees e left join tblUsers u on u.EmployeeId=e.EmployeeId left join tblUserLevels l on l.LevelId=u.LevelId" +
+                " where e.EmployeeType=@p0 and (@p1=0 or e.DepartmentId=@p1) and e.EmployeeName ilike '%' || @p2 || '%' and (u.EmployeeId is null)=@p3 order by e.EmployeeCode", employeeType, departmentId, employeeName ?? "", newOrExist);
+        }
+
+        /// <summary>Gives login ids to the employees of the table (EmployeeId, Password, LevelID, UserName).</summary>
+        public string InsertUser(DataTable users, string employeeIds)
+        {
+            return Execute(delegate(NpgsqlConnection connection)
+            {
+                foreach (DataRow row in users.Rows)
+                {
+                    Command(connection, "insert into tblUsers(EmployeeId, UserName, Password, LevelId) values(@p0,@p1,@p2,@p3)", int.Parse(row["EmployeeId"].ToString()), row["UserName"], row["Password"], Convert.ToInt32(row["LevelID"])).ExecuteNonQuery();
+                }
+            });
+        }
+
+        public string UpdateUserPassword(int employeeId, string password, int levelId, string userName)
+        {
+            return Execute("update tblUsers set Password=@p0, LevelId=@p1, UserName=@p2 where EmployeeId=@p3", password, levelId, userName, employeeId);
+        }
+
+        public string DeleteUser(int employeeId)
+        {
+            return Execute("delete from tblUsers where EmployeeId=@p0", employeeId);
+        }
+        #endregion
+
+        #region Fee types
+        public DataTable GetFeeTypesByBatch(int courseId, int batch, int yearId)
+        {
+            return GetTable("select FeeTypeId, FeeName, ParentId, AdmissionType, YearId from tblFeeTypes where CourseId=@p0 and Batch=@p1 and (YearId=0 or YearId=@p2) order by FeeTypeId", courseId, batch, yearId);
+        }
+
+        public DataTable GetSubFeeTypes(int parentId)
+        {
+            return GetTable("select FeeTypeId from tblFeeTypes where ParentId=@p0 order by FeeTypeId", parentId);
+        }
+
+        /// <summary>Runs the batch of updates that the fee type mapping page builds.</summary>
+        public string MapFeeTypesToMainHead(string batch)
+        {
+            return ExecuteBatch(batch);
+        }
+        #endregion
+
+        #region SQL Server batches
+        /// <summary>
+        /// Runs a batch written for SQL Server (statements one after another, no separators, and
+        /// "if condition statement else statement") on PostgreSQL, as one DO block.
+        /// </summary>
+        private string ExecuteBatch(string batch)
+        {
+            return Execute(ToPlpgsql(batch));
+        }
+
+        private static string ToPlpgsql(string batch)
+        {
+            // Split before each statement keyword that stands outside quoted text.
+            System.Collections.Generic.List<string> parts = new System.Collections.Generic.List<string>();
+            int start = 0;
+            bool quoted = false;
+            for (int i = 0; i < batch.Length; i++)
+            {
+                if (batch[i] == '\'')
+                {
+                    quoted = !quoted;
+                }
+                else if (!quoted && (i == 0 || !char.IsLetterOrDigit(batch[i - 1])) && StartsStatement(batch, i) && batch.Substring(start, i - start).Trim() != "")
+                {
+                    parts.Add(batch.Substring(start, i - start).Trim());
+                    start = i;
+                }
+            }
+            parts.Add(batch.Substring(start).Trim());
+
+            System.Text.StringBuilder body = new System.Text.StringBuilder();
+            for (int i = 0; i < parts.Count; i++)
+            {
+                if (parts[i] == "")
+                {
+                    continue;
+                }
+                if (Keyword(parts[i]) == "if")
+                {
+                    body.Append("IF " + parts[i].Substring(2) + " THEN " + parts[++i] + ";");
+                    if (i + 2 < parts.Count && Keyword(parts[i + 1]) == "else")
+                    {
+                        body.Append(" ELSE " + parts[i + 2] + ";");
+                        i += 2;
+                    }
+                    body.Append(" END IF; ");
+                }
+                else
+                {
+                    body.Append(parts[i] + "; ");
+                }
+            }
+            return "DO $cap$ BEGIN " + body + "END $cap$;";
+        }
+
+        private static bool StartsStatement(string batch, int index)
+        {
+            foreach (string keyword in new string[] { "update", "insert", "delete", "if", "else" })
+            {
+                int end = index + keyword.Length;
+                if (end <= batch.Length && string.Compare(batch, index, keyword, 0, keyword.Length, StringComparison.OrdinalIgnoreCase) == 0
+                    && (end == batch.Length || !char.IsLetterOrDigit(batch[end])))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private static string Keyword(string statement)
+        {
+            int end = 0;
+            while (end < statement.Length && char.IsLetter(statement[end]))
+            {
+                end++;
+            }
+            return statement.Substring(0, end).ToLowerInvariant();
+        }
+        #endregion
+    }
+}

@@ -1,8 +1,0 @@
-using System;
-
-public partial class Admin_agents : System.Web.UI.Page
-{
-    protected void Page_Load(object sender, EventArgs e)
-    {
-    }
-}

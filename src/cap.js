@@ -1,0 +1,19 @@
+// Helpers shared by the pages' scripts.
+
+// Shows message in a small box with the given id (made on first use) that OK closes.
+function ShowModalPopup(id, message) {
+    var popup = document.getElementById(id);
+    if (!popup) {
+        popup = document.createElement("div");
+        popup.id = id;
+        popup.className = "modalPopup";
+        document.body.appendChild(popup);
+    }
+    popup.innerHTML = "<div class='popupMessage'>" + message + "</div><input type='button' value='OK' class='buttonStyle' onclick=\"CloseModalPopup('" + id + "')\" />";
+    popup.style.display = "block";
+}
+
+function CloseModalPopup(id) {
+    var popup = document.getElementById(id);
+    if (popup) popup.style.display = "none";
+}
