@@ -3,7 +3,7 @@
 set -e
 . "$(dirname "$0")/config.sh"
 missing=""
-for p in mono-devel mono-fastcgi-server4 nginx-light postgresql; do
+for p in mono-devel mono-fastcgi-server4 nginx-light postgresql chromium chromium-driver curl; do
     dpkg -s $p >/dev/null 2>&1 || missing="$missing $p"
 done
 if [ -n "$missing" ]; then

@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text.Json;
+using System.Threading.Tasks;
+using OpenQA.Selenium;
+using OpenQA.Selenium.Chrome;
+
+namespace CAP.Tests
+{
+    /// <summary>The running site (CAP_URL, by default the port that scripts/config.sh sets), reached as the pages' script reaches it.</summary>
+    public static class Site
+    {
+        public static readonly string Url = Environment.GetEnvironmentVariable("CAP_URL") ?? "http://127.0.0.1:8080/";
+        public static readonly HttpClient Client = new HttpClient(new HttpClientHandler { UseCookies = true, CookieContainer = new System.Net.CookieContainer() }) { BaseAddress = new Uri(Url), Timeout = TimeSpan.FromMinutes(3) };
+
+        public static async Task<string> Get(string page)
+        {
+            HttpResponseMessage response = await Client.GetAsync(page);
+            string body = await response.Content.ReadAsStringAsync();
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new HttpRequestException(page + ": " + (int)response.StatusCode + " " + body);
+            }
+            return body;
+        }
+
+        /// <summary>Ajax.CallService(callback, method, args...) of the page at servicePath: the result text, or the error text.</summary>
+        public static async Task<string> Call(string page, string method, params object[] args)
+        {
+            List<KeyValuePair<string, string>> form = new List<KeyValuePair<string, string>> { new("ajax_method", method) };
+            for (int i = 0; i < args.Length; i++)
+            {
+                form.Add(new("a" + i, JsonSerializer.Serialize(args[i])));
+            }
+            HttpResponseMessage response = await Client.PostAsync(page, new FormUrlEncodedContent(form));
+            return await response.Content.ReadAsStringAsync();
+        }
+
+        /// <summary>Headless Chromium (Debian's chromium and chromium-driver).</summary>
+        public static IWebDriver Browser()
+        {
+            ChromeOptions options = new ChromeOptions { BinaryLocation = "/usr/bin/chromium" };
+            options.AddArguments("--headless", "--no-sandbox", "--disable-gpu", "--disable-dev-shm-usage", "--no-first-run", "--disable-background-networking", "--disable-component-update", "--disable-sync");
+            ChromeDriverService service = ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver");
+            service.HideCommandPromptWindow = true;
+            IWebDriver driver = new ChromeDriver(service, options, TimeSpan.FromMinutes(2));
+            driver.Manage().Timeouts().ImplicitWait = TimeSpan.FromSeconds(5);
+            return driver;
+        }
+    }
+}
