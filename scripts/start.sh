@@ -12,7 +12,7 @@ echo $! > "$RUN/mono.pid"
 nginx -c "$RUN/nginx.conf" -p "$RUN"
 # The first request compiles App_Code; wait for it.
 for i in $(seq 1 120); do
-    curl -s -o /dev/null "http://127.0.0.1:$PORT/Admin/agents.aspx" && break
+    curl -sf -o /dev/null "http://127.0.0.1:$PORT/Admin/agents.aspx" && break
     sleep 1
 done
 echo "CAP admin is at http://127.0.0.1:$PORT/Admin/newsandevents.aspx"
