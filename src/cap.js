@@ -17,3 +17,15 @@ function CloseModalPopup(id) {
     var popup = document.getElementById(id);
     if (popup) popup.style.display = "none";
 }
+
+// Today's date as dd/MM/yyyy.
+function Today() {
+    var d = new Date();
+    return ("0" + d.getDate()).slice(-2) + "/" + ("0" + (d.getMonth() + 1)).slice(-2) + "/" + d.getFullYear();
+}
+
+// onkeypress of a text box: no more typing once it holds max characters.
+function maxlengthfortxt(max) {
+    var box = window.event && window.event.target;
+    return !box || box.value.length < max;
+}

@@ -37,6 +37,26 @@ namespace CAP.Tests
             return await response.Content.ReadAsStringAsync();
         }
 
+        /// <summary>Waits up to ten seconds for what the page's asynchronous calls bring.</summary>
+        public static bool Until(Func<bool> condition)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                try
+                {
+                    if (condition())
+                    {
+                        return true;
+                    }
+                }
+                catch (WebDriverException)
+                {
+                }
+                System.Threading.Thread.Sleep(100);
+            }
+            return condition();
+        }
+
         /// <summary>Headless Chromium (Debian's chromium and chromium-driver).</summary>
         public static IWebDriver Browser()
         {

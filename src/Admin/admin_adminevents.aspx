@@ -1,6 +1,57 @@
 <%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeFile="AdminEvents.aspx.cs" Inherits="AdminEvents" Title="Untitled Page" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" Runat="Server">
+    <script type="text/javascript">
+        // Lists the events of the date in txtdate (dd/MM/yyyy), today's when it is empty.
+        function getAllEvents() {
+            var txtdate = document.getElementById("txtdate");
+            if (txtdate.value == "") txtdate.value = Today();
+            document.getElementById("btncalendar").onclick = function () { txtdate.focus(); };
+            txtdate.onchange = getAllEvents;
+            Ajax.onError = AjaxFailed;
+            Ajax.onTimeout = AjaxFailed;
+            Ajax.servicePath = "admin_adminevents.aspx";
+            Ajax.CallService(function (result) { document.getElementById("DayAnnouncements").innerHTML = result; }, "getEvents", txtdate.value, true, true);
+        }
+        function AjaxFailed(result) {
+            document.getElementById("lblmsg").innerHTML = result;
+        }
+        function save() {
+            var name = document.getElementById("txtname").value;
+            if (name == "") {
+                document.getElementById("lblmsg").innerHTML = "Please enter EventName";
+                return;
+            }
+            Ajax.onError = AjaxFailed;
+            Ajax.servicePath = "admin_adminevents.aspx";
+            Ajax.CallServiceSync(function (result) {
+                document.getElementById("lblmsg").innerHTML = result == "Success" ? "Event saved" : result;
+                if (result == "Success") clearall();
+            }, "insertEvent", document.getElementById("txtdate").value, document.getElementById("txttime").value, name, document.getElementById("hdnSno").value || 0);
+            getAllEvents();
+        }
+        function editClick(row) {
+            var tblrow = row.parentNode.parentNode;
+            document.getElementById("hdnSno").value = tblrow.cells[0].innerText;
+            document.getElementById("txtname").value = tblrow.cells[1].innerText;
+            document.getElementById("txttime").value = tblrow.cells[2].innerText;
+        }
+        function eventDel(sno) {
+            if (confirm("Are you want to delete") == false) {
+                return;
+            }
+            Ajax.onError = AjaxFailed;
+            Ajax.servicePath = "admin_adminevents.aspx";
+            Ajax.CallServiceSync(function (result) { document.getElementById("lblmsg").innerHTML = result == "Success" ? "Event deleted" : result; }, "delEvent", sno, document.getElementById("txtdate").value);
+            clearall();
+            getAllEvents();
+        }
+        function clearall() {
+            document.getElementById("hdnSno").value = "";
+            document.getElementById("txtname").value = "";
+            document.getElementById("txttime").value = "";
+        }
+    </script>
  
      <table width="100%">
         
@@ -41,10 +92,10 @@
         </tr>
          <tr>
             <td colspan="3" align="center" class="style8">
-            <input type="button" id="btnSave" 
+            <input type="button" id="btnSave" value="Save"
                   class="button" onclick="save();" style="width: 60px" />
                 &nbsp; &nbsp;
-                <input type="button" id="btnCancel" 
+                <input type="button" id="btnCancel" value="Cancel"
                   class="button" onclick="clearall();return false;" style="width: 60px" />
             </td>
         </tr>

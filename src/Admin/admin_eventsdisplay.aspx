@@ -1,6 +1,56 @@
 <%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeFile="EventsDisplay.aspx.cs" Inherits="EventsDisplay" Title="Untitled Page" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" Runat="Server">
+    <script type="text/javascript">
+        // Lists today's appointments; the add image opens the New Announcement box.
+        function getAllEvents() {
+            document.getElementById("Txtadddate").value = Today();
+            document.getElementById("btnAdd").onclick = function () {
+                clearall();
+                document.getElementById("txtdate").value = Today();
+                document.getElementById("Addevent").style.visibility = "visible";
+                return false;
+            };
+            Ajax.servicePath = "admin_eventsdisplay.aspx";
+            Ajax.CallService(function (result) { document.getElementById("EventTable").innerHTML = result; }, "getEvents");
+        }
+        function save() {
+            var name = document.getElementById("txtname").value;
+            if (name == "") {
+                alert("Please enter Event");
+                return;
+            }
+            Ajax.onError = function (result) { alert(result); };
+            Ajax.servicePath = "admin_eventsdisplay.aspx";
+            Ajax.CallServiceSync(function (result) {
+                if (result != "Success") alert(result);
+            }, "insertEvent", document.getElementById("txttime").value, name, document.getElementById("Hdnsno").value || 0);
+            clearall();
+            getAllEvents();
+        }
+        function editClick(i) {
+            var tblrow = document.getElementById("tblEvents").rows[i + 1];
+            document.getElementById("Hdnsno").value = tblrow.cells[0].innerText;
+            document.getElementById("txtname").value = tblrow.cells[1].innerText;
+            document.getElementById("txttime").value = tblrow.cells[2].innerText;
+            document.getElementById("txtdate").value = Today();
+            document.getElementById("Addevent").style.visibility = "visible";
+        }
+        function eventDel(sno) {
+            if (confirm("Are you want to delete") == false) {
+                return;
+            }
+            Ajax.servicePath = "admin_eventsdisplay.aspx";
+            Ajax.CallServiceSync(null, "delEvent", sno);
+            getAllEvents();
+        }
+        function clearall() {
+            document.getElementById("Hdnsno").value = "";
+            document.getElementById("txtname").value = "";
+            document.getElementById("txttime").value = "";
+            document.getElementById("Addevent").style.visibility = "hidden";
+        }
+    </script>
     <table width="248px"  >
     <tr >
     <td colspan="2" >
@@ -63,8 +113,8 @@
                     <tr  class="tablebottomcenter">
                         <td colspan="2" align="center" >
                             <input type="hidden" id="Hdnsno" />
-                            <input id="Button2" type="button" value="Save" onclientclick="save();" class="button" />
-                            <input id="Button3" type="button" value="Cancel" onclientclick="javascript:clearall();return false;" class="button" /></td>
+                            <input id="Button2" type="button" value="Save" onclick="save();" class="button" />
+                            <input id="Button3" type="button" value="Cancel" onclick="javascript:clearall();return false;" class="button" /></td>
                     </tr>
                     
                 </table>
