@@ -25,6 +25,11 @@ namespace NsCAPDAL
             return GetTable("select YearId, YearName from tblYears where CourseId=@p0 order by YearId", courseId);
         }
 
+        public string InsertYear(int courseId, string yearName)
+        {
+            return Execute("insert into tblYears(CourseId, YearName) values(@p0,@p1)", courseId, yearName);
+        }
+
         public DataTable GetYearsByCourseId(int courseId)
         {
             return GetYearDetails(courseId);
@@ -128,6 +133,29 @@ namespace NsCAPDAL
         }
         #endregion
 
+        #region Holidays
+        /// <summary>Mode I adds a holiday, U changes holidayId; the date comes as dd-MMM-yyyy.</summary>
+        public string InsertUpdateHoliDay(char mode, int holidayId, string holidayName, string holidayDate, int noOfDays)
+        {
+            if (mode == 'I')
+            {
+                return Execute("insert into tblHolidays(HolidayName, HolidayDate, NoOfDays) values(@p0,@p1,@p2)", holidayName, ToDate(holidayDate), noOfDays);
+            }
+            return Execute("update tblHolidays set HolidayName=@p0, HolidayDate=@p1, NoOfDays=@p2 where HolidayId=@p3", holidayName, ToDate(holidayDate), noOfDays, holidayId);
+        }
+
+        /// <summary>HolidayID, HDDate (dd/MM/yyyy), HolidayName, NoOfDays, by date.</summary>
+        public DataTable GetHolidaysList()
+        {
+            return GetTable("select HolidayId, to_char(HolidayDate,'DD/MM/YYYY') as HDDate, HolidayName, NoOfDays from tblHolidays order by HolidayDate");
+        }
+
+        public string DeleteHoliDay(int holidayId)
+        {
+            return Execute("delete from tblHolidays where HolidayId=@p0", holidayId);
+        }
+        #endregion
+
         #region Seats
         /// <summary>Seat types offered for admission: SeatType (name), SeatTypeValue (code).</summary>
         public DataTable ShowSeatTypes()
@@ -189,11 +217,11 @@ namespace NsCAPDAL
             return GetTable("select r.RoomId, r.RoomNo, c.CourseName, coalesce(b.BranchName,'') as Branch, y.YearName, r.SectionId, r.Benches, r.BenchRows, r.BenchColumns, r.CourseId, r.BranchId, r.YearId from tblClassRooms r join tblCourses c on c.CourseId=r.CourseId left join tblBranches b on b.BranchId=r.BranchId left join tblYears y on y.YearId=r.YearId order by r.RoomId");
         }
 
-        /// <summary>Table 0: lab rooms (RoomNo, CourseId, CourseName); table 1: their labs (RoomNo, CourseId, SubjectCode, LabName).</summary>
+        /// <summary>Table 0: lab rooms (RoomNo, CourseId, CourseName); table 1: their labs (RoomNo, CourseId, LabName: the lab's subject code).</summary>
         public DataSet GetLabRooms()
         {
             return GetDataSet("select distinct l.RoomNo, l.CourseId, c.CourseName from tblLabRooms l join tblCourses c on c.CourseId=l.CourseId order by l.RoomNo;" +
-                " select l.RoomNo, l.CourseId, l.SubjectCode, coalesce((select min(s.SubjectName) from tblSubjects s where s.SubjectCode=l.SubjectCode), l.SubjectCode) as LabName from tblLabRooms l order by l.SubjectCode");
+                " select RoomNo, CourseId, SubjectCode as LabName from tblLabRooms order by SubjectCode");
         }
 
         /// <summary>Deletes class room roomId, or with roomId 0 the lab room roomNo.</summary>

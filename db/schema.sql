@@ -27,3 +27,4 @@ create table tblUsers (EmployeeId int primary key references tblEmployees, UserN
 create table tblStaffLogins (EmployeeId int not null references tblEmployees, LogDate date not null, LogTime time not null);
 create table tblFeeTypes (FeeTypeId serial primary key, FeeName varchar(100) not null, ParentId int, CourseId int not null, Batch int not null,
     YearId int not null default 0, AdmissionType char(1) not null default 'A');
+create table tblHolidays (HolidayId serial primary key, HolidayName varchar(100) not null, HolidayDate date not null, NoOfDays int not null default 1);

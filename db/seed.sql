@@ -2,8 +2,10 @@
 insert into tblCourses(CourseName) values ('B.Tech'), ('MBA');
 insert into tblBranches(CourseId, BranchName) values (1, 'Computer Science'), (1, 'Electronics');
 insert into tblYears(CourseId, YearName) values (1, 'I Year'), (1, 'II Year'), (2, 'I Year');
-insert into tblSemesters(CourseId, YearId, SemesterName) values (1, 1, 'I-I'), (1, 1, 'I-II'), (1, 2, 'II-I'), (1, 2, 'II-II'), (2, 3, 'I');
+insert into tblSemesters(CourseId, YearId, SemesterName, Regulation) values (1, 1, 'I-I', 'R13'), (1, 1, 'I-II', 'R13'), (1, 2, 'II-I', 'R13'), (1, 2, 'II-II', 'R13'), (2, 3, 'I', 'R13');
 insert into tblDepartments(DepartmentName) values ('Computer Science');
 insert into tblElectiveAreas(ElectiveArea) values ('Finance'), ('Marketing');
-insert into tblSeatTypes(SeatType, SeatTypeValue) values ('Convener', 'C'), ('Management', 'M');
+insert into tblSeatTypes(SeatType, SeatTypeValue) values ('Direct', 'D'), ('Lateral', 'L');
+insert into tblSubjects(SubjectCode, CourseId, BranchId, SemesterId, SubjectName, SubjectType, Regulation)
+    values ('CSL1', 1, 1, 1, 'Programming Lab', 'L', 'R13'), ('ECL1', 1, 2, 1, 'Circuits Lab', 'L', 'R13');
 insert into tblUserLevels(LevelName) values ('Administrator'), ('Staff');

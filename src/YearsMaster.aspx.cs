@@ -34,7 +34,10 @@ public partial class YearsMaster : System.Web.UI.Page
     }
     protected void btnSave_Click(object sender, EventArgs e)
     {
-
+        CAPAdminDAL objAdmin = new CAPAdminDAL();
+        lblErr.Visible = true;
+        lblErr.Text = objAdmin.InsertYear(int.Parse(drpCourse.SelectedItem.Value), txtYearName.Text.Trim());
+        BindGrid();
     }
    
     private void FillCourses()

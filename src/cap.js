@@ -29,3 +29,7 @@ function maxlengthfortxt(max) {
     var box = window.event && window.event.target;
     return !box || box.value.length < max;
 }
+
+function RemoveAllFromDropDown(select) {
+    if (select) select.options.length = 0;
+}

@@ -12,6 +12,7 @@ namespace CAP.Tests
         [InlineData("SeatsMaster.aspx")]
         [InlineData("UserMaster.aspx")]
         [InlineData("YearsMaster.aspx")]
+        [InlineData("HolidaysMaster.aspx")]
         [InlineData("LectureHalls.aspx")]
         [InlineData("Admin/agents.aspx")]
         [InlineData("Admin/calender.aspx")]

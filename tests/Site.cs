@@ -25,6 +25,22 @@ namespace CAP.Tests
             return body;
         }
 
+        /// <summary>Posts the page's form back, as a click or change in the browser does: its hidden fields and the given ones.</summary>
+        public static async Task<string> PostBack(string page, string html, params (string Name, string Value)[] fields)
+        {
+            List<KeyValuePair<string, string>> form = new List<KeyValuePair<string, string>>();
+            foreach (System.Text.RegularExpressions.Match hidden in System.Text.RegularExpressions.Regex.Matches(html, "<input type=\"hidden\" name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
+            {
+                form.Add(new(hidden.Groups[1].Value, System.Net.WebUtility.HtmlDecode(hidden.Groups[2].Value)));
+            }
+            foreach ((string name, string value) in fields)
+            {
+                form.Add(new(name, value));
+            }
+            HttpResponseMessage response = await Client.PostAsync(page, new FormUrlEncodedContent(form));
+            return await response.Content.ReadAsStringAsync();
+        }
+
         /// <summary>Ajax.CallService(callback, method, args...) of the page at servicePath: the result text, or the error text.</summary>
         public static async Task<string> Call(string page, string method, params object[] args)
         {
