@@ -263,6 +263,12 @@ namespace NsCAPDAL
             });
         }
 
+        /// <summary>The user of that login id: EmployeeId, Password, LevelId.</summary>
+        public DataTable GetUser(string userName)
+        {
+            return GetTable("select EmployeeId, Password, LevelId from tblUsers where UserName=@p0", userName);
+        }
+
         public string UpdateUserPassword(int employeeId, string password, int levelId, string userName)
         {
             return Execute("update tblUsers set Password=@p0, LevelId=@p1, UserName=@p2 where EmployeeId=@p3", password, levelId, userName, employeeId);
@@ -271,6 +277,34 @@ namespace NsCAPDAL
         public string DeleteUser(int employeeId)
         {
             return Execute("delete from tblUsers where EmployeeId=@p0", employeeId);
+        }
+        #endregion
+
+        #region Staff working hours
+        /// <summary>Runs the page's delete statement as given, then stores the rows, in one transaction.</summary>
+        public string SaveStaffWorkingHours(string deleteQuery, DataTable workingHours)
+        {
+            return Execute(delegate(NpgsqlConnection connection)
+            {
+                Command(connection, deleteQuery).ExecuteNonQuery();
+                foreach (DataRow row in workingHours.Rows)
+                {
+                    Command(connection, "insert into tblStaffWorkingHours(ShiftId, DayId, OnDutyTime, OffDutyTime, LateInAllowance, EarlyOutAllowance, LBOutTime, LBInTime, LBEarlyOutAllowance, LBLateInAllowance) values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9)",
+                        Convert.ToInt32(row["ShiftId"]), Convert.ToInt32(row["DayId"]), row["OnDutyTime"], row["OffDutyTime"], Convert.ToInt32(row["LateInAllowance"]), Convert.ToInt32(row["EarlyOutAllowance"]),
+                        row["LBOutTime"], row["LBInTime"], Convert.ToInt32(row["LBEarlyOutAllowance"]), Convert.ToInt32(row["LBLateInAllowance"])).ExecuteNonQuery();
+                }
+            });
+        }
+
+        /// <summary>Timings by shift and day, with the day's name (day 1 is Monday).</summary>
+        public DataTable GetStaffWorkingHours()
+        {
+            return GetTable("select *, (array['Monday','Tuesday','Wednesday','Thursday','Friday','Saturday','Sunday'])[DayId] as DayName from tblStaffWorkingHours order by ShiftId, DayId");
+        }
+
+        public string DeleteShiftTime(int shiftId, int dayId)
+        {
+            return Execute("delete from tblStaffWorkingHours where ShiftId=@p0 and DayId=@p1", shiftId, dayId);
         }
         #endregion
 

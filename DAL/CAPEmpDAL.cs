@@ -12,6 +12,12 @@ namespace NsCAPDAL
             return GetDataSet("select EmployeeId, EmployeeCode, EmployeeName from tblEmployees where @p0=0 or DepartmentId=@p0 order by EmployeeCode", departmentId);
         }
 
+        /// <summary>Records a sign-in of the employee at the given time.</summary>
+        public string InsertStaffLogin(int employeeId, DateTime time)
+        {
+            return Execute("insert into tblStaffLogins(EmployeeId, LogDate, LogTime) values(@p0,@p1,@p2)", employeeId, time.Date, time.TimeOfDay);
+        }
+
         /// <summary>Sign-ins from fromDate up to toDate (dd-MMM-yyyy, toDate may carry a time), of a department and employee (0 = all).</summary>
         public DataTable GetStaffLogins(int departmentId, string fromDate, string toDate, int employeeId)
         {

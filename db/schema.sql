@@ -28,3 +28,6 @@ create table tblStaffLogins (EmployeeId int not null references tblEmployees, Lo
 create table tblFeeTypes (FeeTypeId serial primary key, FeeName varchar(100) not null, ParentId int, CourseId int not null, Batch int not null,
     YearId int not null default 0, AdmissionType char(1) not null default 'A');
 create table tblHolidays (HolidayId serial primary key, HolidayName varchar(100) not null, HolidayDate date not null, NoOfDays int not null default 1);
+create table tblStaffWorkingHours (ShiftId int not null, DayId int not null, OnDutyTime varchar(10), OffDutyTime varchar(10),
+    LateInAllowance int, EarlyOutAllowance int, LBOutTime varchar(10), LBInTime varchar(10), LBEarlyOutAllowance int, LBLateInAllowance int,
+    primary key (ShiftId, DayId));

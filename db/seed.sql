@@ -9,3 +9,8 @@ insert into tblSeatTypes(SeatType, SeatTypeValue) values ('Direct', 'D'), ('Late
 insert into tblSubjects(SubjectCode, CourseId, BranchId, SemesterId, SubjectName, SubjectType, Regulation)
     values ('CSL1', 1, 1, 1, 'Programming Lab', 'L', 'R13'), ('ECL1', 1, 2, 1, 'Circuits Lab', 'L', 'R13');
 insert into tblUserLevels(LevelName) values ('Administrator'), ('Staff');
+-- The first user: login admin, password admin123 (stored as General.EncryptFromBase64String makes it).
+insert into tblEmployees(EmployeeCode, EmployeeName, DepartmentId, EmployeeType) values ('E001', 'Site Administrator', 1, 'T');
+-- Employees without a login, to be given one on the users page.
+insert into tblEmployees(EmployeeCode, EmployeeName, DepartmentId, EmployeeType) values ('E002', 'Lecturer One', 1, 'T'), ('E003', 'Lecturer Two', 1, 'T');
+insert into tblUsers(EmployeeId, UserName, Password, LevelId) values (1, 'admin', 'JQEFFCt8iJncdj5xZ7lkW7UzW9p9FaDNAEDLi8Q3Tig=', 1);

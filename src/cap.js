@@ -33,3 +33,11 @@ function maxlengthfortxt(max) {
 function RemoveAllFromDropDown(select) {
     if (select) select.options.length = 0;
 }
+
+// Prints the report in the element with the given id.
+function PrintReport(id) {
+    var report = window.open("", "_blank");
+    report.document.write(document.getElementById(id).outerHTML);
+    report.document.close();
+    report.print();
+}

@@ -13,6 +13,8 @@ namespace CAP.Tests
         [InlineData("UserMaster.aspx")]
         [InlineData("YearsMaster.aspx")]
         [InlineData("HolidaysMaster.aspx")]
+        [InlineData("Login.aspx")]
+        [InlineData("Admin/staffworkinghours.aspx")]
         [InlineData("LectureHalls.aspx")]
         [InlineData("Admin/agents.aspx")]
         [InlineData("Admin/calender.aspx")]

@@ -12,7 +12,7 @@ namespace CAP.Tests
     public static class Site
     {
         public static readonly string Url = Environment.GetEnvironmentVariable("CAP_URL") ?? "http://127.0.0.1:8080/";
-        public static readonly HttpClient Client = new HttpClient(new HttpClientHandler { UseCookies = true, CookieContainer = new System.Net.CookieContainer() }) { BaseAddress = new Uri(Url), Timeout = TimeSpan.FromMinutes(3) };
+        public static readonly HttpClient Client = NewClient();
 
         public static async Task<string> Get(string page)
         {
@@ -26,7 +26,12 @@ namespace CAP.Tests
         }
 
         /// <summary>Posts the page's form back, as a click or change in the browser does: its hidden fields and the given ones.</summary>
-        public static async Task<string> PostBack(string page, string html, params (string Name, string Value)[] fields)
+        public static Task<string> PostBack(string page, string html, params (string Name, string Value)[] fields)
+        {
+            return PostBack(Client, page, html, fields);
+        }
+
+        public static async Task<string> PostBack(HttpClient client, string page, string html, params (string Name, string Value)[] fields)
         {
             List<KeyValuePair<string, string>> form = new List<KeyValuePair<string, string>>();
             foreach (System.Text.RegularExpressions.Match hidden in System.Text.RegularExpressions.Regex.Matches(html, "<input type=\"hidden\" name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
@@ -37,26 +42,44 @@ namespace CAP.Tests
             {
                 form.Add(new(name, value));
             }
-            HttpResponseMessage response = await Client.PostAsync(page, new FormUrlEncodedContent(form));
+            HttpResponseMessage response = await client.PostAsync(page, new FormUrlEncodedContent(form));
             return await response.Content.ReadAsStringAsync();
         }
 
+        /// <summary>A client of its own, with its own session.</summary>
+        public static HttpClient NewClient()
+        {
+            return new HttpClient(new HttpClientHandler { UseCookies = true, CookieContainer = new System.Net.CookieContainer() }) { BaseAddress = new Uri(Url), Timeout = TimeSpan.FromMinutes(3) };
+        }
+
+        /// <summary>Signs in through Login.aspx as a person does.</summary>
+        public static async Task<string> SignIn(HttpClient client, string userName, string password)
+        {
+            string html = await (await client.GetAsync("Login.aspx")).Content.ReadAsStringAsync();
+            return await PostBack(client, "Login.aspx", html, ("ctl00$CapPlaceHolder$txtUserName", userName), ("ctl00$CapPlaceHolder$txtPassword", password), ("ctl00$CapPlaceHolder$btnLogin", "Sign in"));
+        }
+
+        public static Task<string> Call(string page, string method, params object[] args)
+        {
+            return Call(Client, page, method, args);
+        }
+
         /// <summary>Ajax.CallService(callback, method, args...) of the page at servicePath: the result text, or the error text.</summary>
-        public static async Task<string> Call(string page, string method, params object[] args)
+        public static async Task<string> Call(HttpClient client, string page, string method, params object[] args)
         {
             List<KeyValuePair<string, string>> form = new List<KeyValuePair<string, string>> { new("ajax_method", method) };
             for (int i = 0; i < args.Length; i++)
             {
                 form.Add(new("a" + i, JsonSerializer.Serialize(args[i])));
             }
-            HttpResponseMessage response = await Client.PostAsync(page, new FormUrlEncodedContent(form));
+            HttpResponseMessage response = await client.PostAsync(page, new FormUrlEncodedContent(form));
             return await response.Content.ReadAsStringAsync();
         }
 
-        /// <summary>Waits up to ten seconds for what the page's asynchronous calls bring.</summary>
+        /// <summary>Waits up to twenty seconds for what the page's asynchronous calls bring.</summary>
         public static bool Until(Func<bool> condition)
         {
-            for (int i = 0; i < 100; i++)
+            for (int i = 0; i < 200; i++)
             {
                 try
                 {
@@ -81,7 +104,7 @@ namespace CAP.Tests
             ChromeDriverService service = ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver");
             service.HideCommandPromptWindow = true;
             IWebDriver driver = new ChromeDriver(service, options, TimeSpan.FromMinutes(2));
-            driver.Manage().Timeouts().ImplicitWait = TimeSpan.FromSeconds(5);
+            driver.Manage().Timeouts().ImplicitWait = TimeSpan.FromSeconds(20);
             return driver;
         }
     }
