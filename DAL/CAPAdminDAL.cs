@@ -59,6 +59,30 @@ namespace NsCAPDAL
         #endregion
 
         #region Subjects
+        /// <summary>Subjects of a course, branch, semester and regulation, with the department of their lab.</summary>
+        public DataTable GetSubjects(int courseId, int branchId, int semesterId, string regulation)
+        {
+            return GetTable("select s.*, l.DepartmentId from tblSubjects s left join tblLabs l on l.LabId=s.LabId where s.CourseId=@p0 and s.BranchId=@p1 and s.SemesterId=@p2 and coalesce(s.Regulation,'')=@p3 order by s.displayorder, s.SubjectId", courseId, branchId, semesterId, regulation ?? "");
+        }
+
+        /// <summary>Adds a subject when subjectId is 0, else changes that subject; lab 0 is none.</summary>
+        public string InsertUpdateSubject(int subjectId, string subjectCode, int courseId, int branchId, int semesterId, string subjectName, char subjectType, decimal credits, int sessionsPerWeek, string shortForm, int noOfUnits, int labId, string regulation, int electiveId, int intMaxMarks, int intPassMarks, int totalIntMaxMarks, int totalIntPassMarks, int extMaxMarks, int extPassMarks, int fullMaxMarks, int totalPassMarks, int displayOrder)
+        {
+            object[] values = { subjectCode, courseId, branchId, semesterId, subjectName, subjectType, credits, sessionsPerWeek, shortForm, noOfUnits, labId == 0 ? null : (object)labId, regulation, electiveId, intMaxMarks, intPassMarks, totalIntMaxMarks, totalIntPassMarks, extMaxMarks, extPassMarks, fullMaxMarks, totalPassMarks, displayOrder, subjectId };
+            if (subjectId == 0)
+            {
+                return Execute("insert into tblSubjects(SubjectCode, CourseId, BranchId, SemesterId, SubjectName, SubjectType, Credits, SessionsPerWeek, ShortForm, NoOfUnits, LabId, Regulation, ElectiveId, intmaxmarks, intpassmarks, totalintmaxmarks, totalintpassmarks, extmaxmarks, extpassmarks, fullmaxmarks, totalpassmarks, displayorder)" +
+                    " values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p13,@p14,@p15,@p16,@p17,@p18,@p19,@p20,@p21)", values);
+            }
+            return Execute("update tblSubjects set SubjectCode=@p0, CourseId=@p1, BranchId=@p2, SemesterId=@p3, SubjectName=@p4, SubjectType=@p5, Credits=@p6, SessionsPerWeek=@p7, ShortForm=@p8, NoOfUnits=@p9, LabId=@p10, Regulation=@p11, ElectiveId=@p12," +
+                " intmaxmarks=@p13, intpassmarks=@p14, totalintmaxmarks=@p15, totalintpassmarks=@p16, extmaxmarks=@p17, extpassmarks=@p18, fullmaxmarks=@p19, totalpassmarks=@p20, displayorder=@p21 where SubjectId=@p22", values);
+        }
+
+        public string DeleteSubject(int subjectId)
+        {
+            return Execute("delete from tblSubjects where SubjectId=@p0", subjectId);
+        }
+
         public DataTable GetAllLabSubjects()
         {
             return GetTable("select distinct SubjectCode from tblSubjects where SubjectType='L' order by SubjectCode");
@@ -88,6 +112,44 @@ namespace NsCAPDAL
                 }
             });
             return missing ?? result;
+        }
+        #endregion
+
+        #region Academic calendar
+        /// <summary>Replaces the calendar of the semesters (comma-separated ids) with the rows given.</summary>
+        public string InsertAcademicCalendar(DataTable calendar, string semesterIds)
+        {
+            return Execute(delegate(NpgsqlConnection connection)
+            {
+                foreach (string semesterId in semesterIds.Split(','))
+                {
+                    Command(connection, "delete from tblAcademicCalendar where SemesterId=@p0", int.Parse(semesterId)).ExecuteNonQuery();
+                }
+                foreach (DataRow row in calendar.Rows)
+                {
+                    Command(connection, "insert into tblAcademicCalendar(CourseId, SemesterId, InstructionId, StartDate, EndDate, InstructionDescription) values(@p0,@p1,@p2,@p3,@p4,@p5)",
+                        Convert.ToInt32(row["CourseId"]), Convert.ToInt32(row["SemesterId"]), Convert.ToInt32(row["InstructionId"]), row["StartDate"], row["EndDate"], row["InstructionDescription"]).ExecuteNonQuery();
+                }
+            });
+        }
+
+        /// <summary>
+        /// With semesterId -1: the course's semesters, and its calendar rows. Else the rows of that
+        /// semester, dates as dd/MM/yyyy.
+        /// </summary>
+        public DataSet GetAcademicCalender(int courseId, int semesterId)
+        {
+            if (semesterId == -1)
+            {
+                return GetDataSet("select SemesterId, SemesterName from tblSemesters where CourseId=@p0 order by SemesterId;" +
+                    " select * from tblAcademicCalendar where CourseId=@p0 order by SemesterId, InstructionId", courseId);
+            }
+            return GetDataSet("select SemesterId, InstructionId, InstructionDescription, to_char(StartDate,'DD/MM/YYYY') as StartDate, to_char(EndDate,'DD/MM/YYYY') as EndDate from tblAcademicCalendar where CourseId=@p0 and SemesterId=@p1 order by InstructionId", courseId, semesterId);
+        }
+
+        public string DeleteAcademicCalender(int semesterId)
+        {
+            return Execute("delete from tblAcademicCalendar where SemesterId=@p0", semesterId);
         }
         #endregion
 

@@ -11,7 +11,7 @@ create table tblSeats (SNo serial primary key, CourseId int not null, BranchId i
     ConvenerSeats int not null default 0, ManagementSeats int not null default 0);
 create table tblSubjects (SubjectId serial primary key, SubjectCode varchar(20) not null, CourseId int, BranchId int default 0, SemesterId int,
     SubjectName varchar(200) not null, ShortForm varchar(50), SubjectType char(1), Credits numeric(5,2), SessionsPerWeek int, NoOfUnits int,
-    LabId int, DepartmentId int, Regulation varchar(15), ElectiveId int default 0, intmaxmarks int default 0, intpassmarks int default 0,
+    LabId int, Regulation varchar(15), ElectiveId int default 0, intmaxmarks int default 0, intpassmarks int default 0,
     totalintmaxmarks int default 0, totalintpassmarks int default 0, extmaxmarks int default 0, extpassmarks int default 0,
     fullmaxmarks int default 0, totalpassmarks int default 0, displayorder int default 0);
 create table tblClassRooms (RoomId serial primary key, RoomNo varchar(20) not null, CourseId int not null, YearId int, BranchId int default 0,
@@ -31,3 +31,6 @@ create table tblHolidays (HolidayId serial primary key, HolidayName varchar(100)
 create table tblStaffWorkingHours (ShiftId int not null, DayId int not null, OnDutyTime varchar(10), OffDutyTime varchar(10),
     LateInAllowance int, EarlyOutAllowance int, LBOutTime varchar(10), LBInTime varchar(10), LBEarlyOutAllowance int, LBLateInAllowance int,
     primary key (ShiftId, DayId));
+create table tblLabs (LabId serial primary key, LabName varchar(100) not null, DepartmentId int references tblDepartments);
+create table tblAcademicCalendar (CourseId int not null, SemesterId int not null, InstructionId int not null, StartDate date, EndDate date,
+    InstructionDescription varchar(200), primary key (SemesterId, InstructionId));

@@ -4,6 +4,7 @@ insert into tblBranches(CourseId, BranchName) values (1, 'Computer Science'), (1
 insert into tblYears(CourseId, YearName) values (1, 'I Year'), (1, 'II Year'), (2, 'I Year');
 insert into tblSemesters(CourseId, YearId, SemesterName, Regulation) values (1, 1, 'I-I', 'R13'), (1, 1, 'I-II', 'R13'), (1, 2, 'II-I', 'R13'), (1, 2, 'II-II', 'R13'), (2, 3, 'I', 'R13');
 insert into tblDepartments(DepartmentName) values ('Computer Science');
+insert into tblLabs(LabName, DepartmentId) values ('Programming Lab', 1);
 insert into tblElectiveAreas(ElectiveArea) values ('Finance'), ('Marketing');
 insert into tblSeatTypes(SeatType, SeatTypeValue) values ('Direct', 'D'), ('Lateral', 'L');
 insert into tblSubjects(SubjectCode, CourseId, BranchId, SemesterId, SubjectName, SubjectType, Regulation)

@@ -15,6 +15,8 @@ namespace CAP.Tests
         [InlineData("HolidaysMaster.aspx")]
         [InlineData("Login.aspx")]
         [InlineData("Admin/staffworkinghours.aspx")]
+        [InlineData("Admin/subjects.aspx")]
+        [InlineData("Admin/academiccalender.aspx")]
         [InlineData("LectureHalls.aspx")]
         [InlineData("Admin/agents.aspx")]
         [InlineData("Admin/calender.aspx")]

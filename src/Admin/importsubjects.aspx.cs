@@ -10,6 +10,10 @@ public partial class Admin_importsubjects : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         Ajax.Utility.RegisterTypeForAjax(typeof(Admin_importsubjects));
+        if (ctlFile.HasFile)
+        {
+            ctlFile.SaveAs(Server.MapPath("..//TempPhotos//" + Path.GetFileName(ctlFile.FileName)));
+        }
     }
 
     [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
