@@ -381,10 +381,70 @@ namespace NsCAPDAL
             return GetTable("select FeeTypeId from tblFeeTypes where ParentId=@p0 order by FeeTypeId", parentId);
         }
 
+        /// <summary>
+        /// Main heads (no parent) of the course's fee types for the batch and year (0 = every year),
+        /// with their due dates (dd/MM/yyyy) as applied: FeeTypeId, ParentId, RevenueName,
+        /// SeatType, AdmissionType, DueDate.
+        /// </summary>
+        public DataTable GetFeeDueDates(int courseId, int batch, int yearId)
+        {
+            return GetTable("select f.FeeTypeId, f.ParentId, f.FeeName as RevenueName, coalesce(f.SeatType,'') as SeatType, f.AdmissionType, coalesce(to_char(d.DueDate,'DD/MM/YYYY'),'') as DueDate" +
+                " from tblFeeTypes f left join tblFeeDueDates d on d.FeeTypeId=f.FeeTypeId and d.CourseId=f.CourseId and d.Batch=f.Batch and d.YearId=@p2" +
+                " where f.CourseId=@p0 and f.Batch=@p1 and (f.YearId=0 or f.YearId=@p2) order by f.FeeTypeId", courseId, batch, yearId);
+        }
+
+        /// <summary>Applies the fee types of the table (with their due dates) to the course, year and batch; feeTypeIds lists them, as "4,7,0".</summary>
+        public string ApplyStudentsFees(int courseId, int yearId, int batch, DataTable fees, string feeTypeIds, int academicYear)
+        {
+            return Execute(delegate(NpgsqlConnection connection)
+            {
+                int[] ids = Array.ConvertAll(feeTypeIds.Split(','), int.Parse);
+                Command(connection, "delete from tblFeeDueDates where CourseId=@p0 and YearId=@p1 and Batch=@p2 and FeeTypeId=any(@p3)", courseId, yearId, batch, ids).ExecuteNonQuery();
+                foreach (DataRow row in fees.Rows)
+                {
+                    Command(connection, "insert into tblFeeDueDates(CourseId, YearId, Batch, FeeTypeId, DueDate, AcademicYear) values(@p0,@p1,@p2,@p3,@p4,@p5)",
+                        courseId, yearId, batch, Convert.ToInt32(row["FeeTypeID"]), row["DueDate"], academicYear).ExecuteNonQuery();
+                }
+            });
+        }
+
         /// <summary>Runs the batch of updates that the fee type mapping page builds.</summary>
         public string MapFeeTypesToMainHead(string batch)
         {
             return ExecuteBatch(batch);
+        }
+        #endregion
+
+        #region Students
+        /// <summary>
+        /// Students brought by agents, of a course, batch, branch and agent (0 = all of each): cid,
+        /// coursename, branchid, branch, rollno, studentname, batch, agentid, agentname.
+        /// </summary>
+        public DataTable GetAgentStudents(int courseId, int batch, int branchId, int agentId)
+        {
+            return GetTable("select s.CourseId as cid, c.CourseName, s.BranchId, coalesce(b.BranchName,'') as Branch, s.RollNo, s.StudentName, s.Batch, s.AgentId, a.AgentName" +
+                " from tblStudents s join tblCourses c on c.CourseId=s.CourseId left join tblBranches b on b.BranchId=s.BranchId join tblAgents a on a.AgentId=s.AgentId" +
+                " where (@p0=0 or s.CourseId=@p0) and (@p1=0 or s.Batch=@p1) and (@p2=0 or s.BranchId=@p2) and (@p3=0 or s.AgentId=@p3) order by s.CourseId, s.BranchId, s.RollNo", courseId, batch, branchId, agentId);
+        }
+
+        public DataSet GetDataforCasteExport()
+        {
+            return GetDataSet("select Caste, count(*) as Students from tblStudents group by Caste order by Caste");
+        }
+
+        public DataSet GetDataforRegionExport()
+        {
+            return GetDataSet("select Region, count(*) as Students from tblStudents group by Region order by Region");
+        }
+
+        public DataSet GetDataforStatusExport()
+        {
+            return GetDataSet("select Status, count(*) as Students from tblStudents group by Status order by Status");
+        }
+
+        public DataSet GetDataforCollegeExport()
+        {
+            return GetDataSet("select College, count(*) as Students from tblStudents group by College order by College");
         }
         #endregion
 

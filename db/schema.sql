@@ -26,7 +26,7 @@ create table tblUsers (EmployeeId int primary key references tblEmployees, UserN
     LevelId int references tblUserLevels);
 create table tblStaffLogins (EmployeeId int not null references tblEmployees, LogDate date not null, LogTime time not null);
 create table tblFeeTypes (FeeTypeId serial primary key, FeeName varchar(100) not null, ParentId int, CourseId int not null, Batch int not null,
-    YearId int not null default 0, AdmissionType char(1) not null default 'A');
+    YearId int not null default 0, AdmissionType char(1) not null default 'A', SeatType varchar(50));
 create table tblHolidays (HolidayId serial primary key, HolidayName varchar(100) not null, HolidayDate date not null, NoOfDays int not null default 1);
 create table tblStaffWorkingHours (ShiftId int not null, DayId int not null, OnDutyTime varchar(10), OffDutyTime varchar(10),
     LateInAllowance int, EarlyOutAllowance int, LBOutTime varchar(10), LBInTime varchar(10), LBEarlyOutAllowance int, LBLateInAllowance int,
@@ -34,3 +34,8 @@ create table tblStaffWorkingHours (ShiftId int not null, DayId int not null, OnD
 create table tblLabs (LabId serial primary key, LabName varchar(100) not null, DepartmentId int references tblDepartments);
 create table tblAcademicCalendar (CourseId int not null, SemesterId int not null, InstructionId int not null, StartDate date, EndDate date,
     InstructionDescription varchar(200), primary key (SemesterId, InstructionId));
+create table tblFeeDueDates (CourseId int not null, YearId int not null, Batch int not null, FeeTypeId int not null references tblFeeTypes,
+    DueDate date, AcademicYear int, primary key (CourseId, YearId, Batch, FeeTypeId));
+create table tblAgents (AgentId serial primary key, AgentName varchar(100) not null);
+create table tblStudents (StudentId serial primary key, RollNo varchar(20) not null, StudentName varchar(100) not null, CourseId int not null references tblCourses,
+    BranchId int references tblBranches, Batch int not null, AgentId int references tblAgents, Caste varchar(20), Region varchar(50), Status varchar(20), College varchar(100));

@@ -15,3 +15,12 @@ insert into tblEmployees(EmployeeCode, EmployeeName, DepartmentId, EmployeeType)
 -- Employees without a login, to be given one on the users page.
 insert into tblEmployees(EmployeeCode, EmployeeName, DepartmentId, EmployeeType) values ('E002', 'Lecturer One', 1, 'T'), ('E003', 'Lecturer Two', 1, 'T');
 insert into tblUsers(EmployeeId, UserName, Password, LevelId) values (1, 'admin', 'JQEFFCt8iJncdj5xZ7lkW7UzW9p9FaDNAEDLi8Q3Tig=', 1);
+-- Fee types of B.Tech's 2026 batch (admission type A = all, D direct, L lateral; year 0 = every year), agents and students.
+insert into tblFeeTypes(FeeName, CourseId, Batch, YearId, AdmissionType, SeatType) values ('Tuition Fee', 1, 2026, 0, 'A', null),
+    ('Lab Fee', 1, 2026, 1, 'A', null), ('Library Fee', 1, 2026, 0, 'D', null), ('Bridge Course Fee', 1, 2026, 1, 'L', 'Management'), ('Special Fee', 1, 2026, 0, 'A', null);
+insert into tblAgents(AgentName) values ('Sri Consultants'), ('Vidya Agency');
+insert into tblStudents(RollNo, StudentName, CourseId, BranchId, Batch, AgentId, Caste, Region, Status, College) values
+    ('26CS01', 'Anil Kumar', 1, 1, 2026, 1, 'OC', 'Andhra', 'Studying', 'Main Campus'),
+    ('26EC01', 'Bhavya Sri', 1, 2, 2026, 2, 'BC', 'Telangana', 'Studying', 'Main Campus'),
+    ('26MB01', 'Chandra Rao', 2, null, 2026, 1, 'BC', 'Andhra', 'Studying', 'City Campus'),
+    ('26CS02', 'Divya Reddy', 1, 1, 2026, null, 'SC', 'Andhra', 'Discontinued', 'Main Campus');

@@ -41,3 +41,17 @@ function PrintReport(id) {
     report.document.close();
     report.print();
 }
+
+// Ticks or clears the checkbox in column col of every row of the table, as the header's checkbox is.
+function OnClickHeaderCheckBox(tableId, col, header) {
+    var rows = document.getElementById(tableId).rows;
+    for (var i = 1; i < rows.length; i++) {
+        var box = rows[i].cells.length > col ? rows[i].cells[col].getElementsByTagName("input")[0] : null;
+        if (box && box.type == "checkbox") box.checked = header.checked;
+    }
+}
+
+// Fits the frame that holds this page, if any, to its content.
+function ResizeIFrame() {
+    if (window.frameElement) window.frameElement.style.height = document.body.scrollHeight + "px";
+}

@@ -33,6 +33,11 @@ namespace CAP.Tests
 
         public static async Task<string> PostBack(HttpClient client, string page, string html, params (string Name, string Value)[] fields)
         {
+            return await (await PostBackResponse(client, page, html, fields)).Content.ReadAsStringAsync();
+        }
+
+        public static Task<HttpResponseMessage> PostBackResponse(HttpClient client, string page, string html, params (string Name, string Value)[] fields)
+        {
             List<KeyValuePair<string, string>> form = new List<KeyValuePair<string, string>>();
             foreach (System.Text.RegularExpressions.Match hidden in System.Text.RegularExpressions.Regex.Matches(html, "<input type=\"hidden\" name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
             {
@@ -42,8 +47,7 @@ namespace CAP.Tests
             {
                 form.Add(new(name, value));
             }
-            HttpResponseMessage response = await client.PostAsync(page, new FormUrlEncodedContent(form));
-            return await response.Content.ReadAsStringAsync();
+            return client.PostAsync(page, new FormUrlEncodedContent(form));
         }
 
         /// <summary>A client of its own, with its own session.</summary>

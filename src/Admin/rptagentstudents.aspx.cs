@@ -77,9 +77,8 @@ public partial class Admin_rptagentstudents : System.Web.UI.Page
         {
             // The branch is appended only when it is not empty.
             strBuilder.Append("<tr class='cellBorder'><td colspan='5' align='left'><b>" + HttpUtility.HtmlEncode(dr1["coursename"].ToString()) + (dr1["branch"].ToString() != "" ? ", " + HttpUtility.HtmlEncode(dr1["branch"].ToString()) : "") + "</b></td></tr>");
-            // The filter builds its expression from the raw values. A null cid or branchid
-            // produces an incomplete expression, and Select throws.
-            DataRow[] dr = DtStudents.Select("cid=" + dr1["cid"].ToString() + " and branchid=" + dr1["branchid"].ToString());
+            // Students of a course without branches have a null branchid, matched with "is null".
+            DataRow[] dr = DtStudents.Select("cid=" + dr1["cid"].ToString() + " and branchid" + (dr1["branchid"] == DBNull.Value ? " is null" : "=" + dr1["branchid"].ToString()));
             foreach (DataRow dr2 in dr)
             {
                 strBuilder.Append("<tr>");
@@ -115,7 +114,7 @@ public partial class Admin_rptagentstudents : System.Web.UI.Page
         {
             // The heading spans all five columns.
             strBuilder.Append("<tr class='cellBorder'><td colspan='5' align='left'><b>Agent:&nbsp;" + HttpUtility.HtmlEncode(dr1["agentname"].ToString()) + "</b></td></tr>");
-            // Fails the same way as the course filter when agentid is null.
+            // agentid is never null: GetAgentStudents lists only students brought by an agent.
             DataRow[] dr = DtStudents.Select("agentid=" + dr1["agentid"].ToString());
             foreach (DataRow dr2 in dr)
             {
