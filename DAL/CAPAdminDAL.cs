@@ -448,6 +448,117 @@ namespace NsCAPDAL
         }
         #endregion
 
+        #region Settings
+        private const string SettingColumns = "AttendanceType, AlertAttendance, RemoteIP, RemoteDB, RemoteUid, GSMPort, GSMBaudRate, GSMTimeOut, DBPath, FineAmount, FineDueDay, LateFine, AdmissionNo, ReceiptNo, ExamReceiptNo, ReceiptPrefix, CurrentAccNo, ACFromYear, ACToYear";
+
+        /// <summary>
+        /// The settings as one text, values joined by '~' in this order: attendance type, alert
+        /// attendance percent, remote IP, remote database, remote user id, GSM port, baud rate,
+        /// time-out, backup path, attendance fine, its due day, late fine, admission, receipt and
+        /// exam receipt numbers, receipt prefix, account number, academic year from, to.
+        /// </summary>
+        public string GetSettings()
+        {
+            DataTable dt = GetTable("select " + SettingColumns + " from tblSettings");
+            return dt == null || dt.Rows.Count == 0 ? "" : string.Join("~", dt.Rows[0].ItemArray);
+        }
+
+        private string SaveSettings(string assignments, params object[] values)
+        {
+            return Execute("update tblSettings set " + assignments, values);
+        }
+
+        public string SetAttendanceType(char attendanceType)
+        {
+            return SaveSettings("AttendanceType=@p0", attendanceType);
+        }
+
+        public string SetAttendance(byte alertPercent)
+        {
+            return SaveSettings("AlertAttendance=@p0", (int)alertPercent);
+        }
+
+        public string SaveRemoteDetails(string ipAddress, string dbName, string userId, string password)
+        {
+            return SaveSettings("RemoteIP=@p0, RemoteDB=@p1, RemoteUid=@p2, RemotePwd=@p3", ipAddress, dbName, userId, password);
+        }
+
+        public string SaveModemSettings(int port, int baudRate, int timeOut)
+        {
+            return SaveSettings("GSMPort=@p0, GSMBaudRate=@p1, GSMTimeOut=@p2", port, baudRate, timeOut);
+        }
+
+        public string SaveDBPath(string path)
+        {
+            return SaveSettings("DBPath=@p0", path);
+        }
+
+        public string UpdateAttendanceFine(int fineAmount, int dueDay, int lateFine)
+        {
+            return SaveSettings("FineAmount=@p0, FineDueDay=@p1, LateFine=@p2", fineAmount, dueDay, lateFine);
+        }
+
+        public string SetAdmissionNo(int admissionNo, int receiptNo, int examReceiptNo, string prefix, int currentAccNo)
+        {
+            return SaveSettings("AdmissionNo=@p0, ReceiptNo=@p1, ExamReceiptNo=@p2, ReceiptPrefix=@p3, CurrentAccNo=@p4", admissionNo, receiptNo, examReceiptNo, prefix, currentAccNo);
+        }
+
+        public string SaveAcadamicYear(int fromYear, int toYear)
+        {
+            return SaveSettings("ACFromYear=@p0, ACToYear=@p1", fromYear, toYear);
+        }
+
+        public void GetAcadamicYear(ref int fromYear, ref int toYear)
+        {
+            DataTable dt = GetTable("select coalesce(ACFromYear,0), coalesce(ACToYear,0) from tblSettings");
+            if (dt != null && dt.Rows.Count > 0)
+            {
+                fromYear = Convert.ToInt32(dt.Rows[0][0]);
+                toYear = Convert.ToInt32(dt.Rows[0][1]);
+            }
+        }
+
+        /// <summary>Makes the marks table of a course, branch, semester and section; "" when done.</summary>
+        public string CreateMarksTables(int courseId, int branchId, int semesterId, int sectionId)
+        {
+            return CreateTable("tblMarks", "RollNo varchar(20) not null, SubjectId int not null, InternalMarks int, ExternalMarks int, primary key (RollNo, SubjectId)", courseId, branchId, semesterId, sectionId);
+        }
+
+        /// <summary>Makes the attendance table of a course, branch, semester and section; "" when done.</summary>
+        public string CreateAttendanceTables(int courseId, int branchId, int semesterId, int sectionId)
+        {
+            return CreateTable("tblAttendance", "RollNo varchar(20) not null, SubjectId int not null, AttendanceDate date not null, Present boolean not null, primary key (RollNo, SubjectId, AttendanceDate)", courseId, branchId, semesterId, sectionId);
+        }
+
+        private string CreateTable(string prefix, string columns, int courseId, int branchId, int semesterId, int sectionId)
+        {
+            string result = Execute("create table if not exists " + prefix + "_" + courseId + "_" + branchId + "_" + semesterId + "_" + sectionId + " (" + columns + ")");
+            return result == "Success" ? "" : result;
+        }
+
+        /// <summary>Runs the batch of semester, batch and regulation statements that the settings page builds.</summary>
+        public string UpdateSemesterBatchAndRegulation(string batch)
+        {
+            return ExecuteBatch(batch);
+        }
+
+        public DataTable GetBatchRegulationAnExamSystem(int courseId, int batch)
+        {
+            return GetTable("select CourseId, Batch, Regulation, ExamSystem from tblBatchRegulation where CourseId=@p0 and Batch=@p1", courseId, batch);
+        }
+
+        /// <summary>SMTP details of a module: SmtpAddress, SmtpUserId, SmtpPassword (as stored, encrypted).</summary>
+        public DataTable GetSMTPDetails(char module)
+        {
+            return GetTable("select SmtpAddress, SmtpUserId, SmtpPassword from tblSMTPDetails where Module=@p0", module);
+        }
+
+        public string SaveSMTPDetails(string address, string userId, string password, char module)
+        {
+            return Execute("insert into tblSMTPDetails(Module, SmtpAddress, SmtpUserId, SmtpPassword) values(@p0,@p1,@p2,@p3) on conflict (Module) do update set SmtpAddress=@p1, SmtpUserId=@p2, SmtpPassword=@p3", module, address, userId, password);
+        }
+        #endregion
+
         #region SQL Server batches
         /// <summary>
         /// Runs a batch written for SQL Server (statements one after another, no separators, and

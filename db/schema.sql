@@ -39,3 +39,10 @@ create table tblFeeDueDates (CourseId int not null, YearId int not null, Batch i
 create table tblAgents (AgentId serial primary key, AgentName varchar(100) not null);
 create table tblStudents (StudentId serial primary key, RollNo varchar(20) not null, StudentName varchar(100) not null, CourseId int not null references tblCourses,
     BranchId int references tblBranches, Batch int not null, AgentId int references tblAgents, Caste varchar(20), Region varchar(50), Status varchar(20), College varchar(100));
+create table tblSettings (AttendanceType char(1), AlertAttendance int, RemoteIP varchar(50), RemoteDB varchar(50), RemoteUid varchar(50), RemotePwd varchar(50),
+    GSMPort int, GSMBaudRate int, GSMTimeOut int, DBPath varchar(260), FineAmount int, FineDueDay int, LateFine int, AdmissionNo int, ReceiptNo int,
+    ExamReceiptNo int, ReceiptPrefix varchar(10), CurrentAccNo int, ACFromYear int, ACToYear int);
+create table tblRollNumbers (RollNo varchar(20) not null, SemesterId int not null, AcadamicBatch int);
+create table tblCourseAndBatch (CourseId int not null, Batch int not null, YearId int not null, AccYear int);
+create table tblBatchRegulation (CourseId int not null, Batch int not null, Regulation varchar(15), ExamSystem char(1), primary key (CourseId, Batch));
+create table tblSMTPDetails (Module char(1) primary key, SmtpAddress varchar(100), SmtpUserId varchar(100), SmtpPassword varchar(200));

@@ -24,3 +24,5 @@ insert into tblStudents(RollNo, StudentName, CourseId, BranchId, Batch, AgentId,
     ('26EC01', 'Bhavya Sri', 1, 2, 2026, 2, 'BC', 'Telangana', 'Studying', 'Main Campus'),
     ('26MB01', 'Chandra Rao', 2, null, 2026, 1, 'BC', 'Andhra', 'Studying', 'City Campus'),
     ('26CS02', 'Divya Reddy', 1, 1, 2026, null, 'SC', 'Andhra', 'Discontinued', 'Main Campus');
+-- The one row of settings.
+insert into tblSettings(AttendanceType, AlertAttendance) values ('D', 75);

@@ -55,3 +55,9 @@ function OnClickHeaderCheckBox(tableId, col, header) {
 function ResizeIFrame() {
     if (window.frameElement) window.frameElement.style.height = document.body.scrollHeight + "px";
 }
+
+// onkeypress of a number box: digits only.
+function validate(event) {
+    var key = event.which || event.keyCode;
+    if (key >= 32 && (key < 48 || key > 57)) event.preventDefault();
+}

@@ -20,6 +20,8 @@ namespace CAP.Tests
         [InlineData("Admin/applystudentfees.aspx")]
         [InlineData("Admin/rptagentstudents.aspx")]
         [InlineData("Admin/exportdata.aspx")]
+        [InlineData("Admin/settings.aspx")]
+        [InlineData("Admin/smtpdetails.aspx")]
         [InlineData("LectureHalls.aspx")]
         [InlineData("Admin/agents.aspx")]
         [InlineData("Admin/calender.aspx")]

@@ -1,0 +1,74 @@
+using System.Diagnostics;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace CAP.Tests
+{
+    public class SettingsTests
+    {
+        private const string Page = "Admin/settings.aspx";
+
+        [Fact]
+        public async Task SettingsAreSavedAndSeenAgain()
+        {
+            Assert.Equal("Success", await Site.Call(Page, "SaveAttendanceType", "S"));
+            Assert.Equal("Success", await Site.Call(Page, "SaveAlertAttendance", "80"));
+            Assert.NotEqual("Success", await Site.Call(Page, "SaveAlertAttendance", "300"));
+            Assert.Equal("Success", await Site.Call(Page, "SaveRemoteDetails", "127.0.0.1", "capremote", "sync", "pw"));
+            Assert.Equal("Success", await Site.Call(Page, "SaveGSMDetails", "3", "9600", "30"));
+            Assert.Equal("Invalid directory !", await Site.Call(Page, "SaveDBPath", "/no/such/folder"));
+            Assert.Equal("Success", await Site.Call(Page, "SaveDBPath", "/tmp"));
+            Assert.Equal("Success", await Site.Call(Page, "SaveAttendanceFine", "50", "10", "5"));
+            Assert.Equal("Success", await Site.Call(Page, "SaveAdmissionNo", "1001", "501", "201", "RC", "7"));
+            Assert.Equal("Success", await Site.Call(Page, "SaveACYear", "2026", "2027"));
+
+            Assert.Equal("S~80~127.0.0.1~capremote~sync~3~9600~30~/tmp~50~10~5~1001~501~201~RC~7~2026~2027", await Site.Call(Page, "GetSettings"));
+            Assert.Equal("[2026,2027]", await Site.Call(Page, "ShowAcadamicYear"));
+        }
+
+        [Fact]
+        public async Task MarksAndAttendanceTablesAreCreated()
+        {
+            Assert.Equal("", await Site.Call(Page, "CreateTables", "1", "1", "1", "M", "1"));
+            Assert.Equal("", await Site.Call(Page, "CreateTables", "1", "1", "1", "B", "1"));
+            Assert.Equal("", await Site.Call(Page, "CreateTables", "1", "2", "1", "A", "2"));
+        }
+
+        [Fact]
+        public async Task BatchRegulationAndExamSystemAreUpdated()
+        {
+            Assert.Contains("id='txtB_1'", await Site.Call(Page, "ShowSemesters", "1"));
+            Assert.Equal("Success", await Site.Call(Page, "UpdateBatchAndRegulation", new[] { 1, 2 }, new[] { "2026", "2026" }, new[] { "R16", "R16" }, "1", new[] { "2026", "2026" }, new[] { 1, 1 }));
+            string semesters = await Site.Call(Page, "ShowSemesters", "1");
+            Assert.Contains("id='txtB_2' maxlength='4' value='2026'", semesters);
+            Assert.Contains("id='txtR_2' value='R16'", semesters);
+            Assert.Equal("[{\"courseid\":1,\"batch\":2026,\"regulation\":\"R16\",\"examsystem\":\"M\"}]", await Site.Call(Page, "ShowBatchRegulationAndExam", "1", "2026"));
+
+            Assert.Equal("Success", await Site.Call(Page, "UpdateBatchRegulationAndExam", "1", "2026", "R17", "G"));
+            Assert.Equal("[{\"courseid\":1,\"batch\":2026,\"regulation\":\"R17\",\"examsystem\":\"G\"}]", await Site.Call(Page, "ShowBatchRegulationAndExam", "1", "2026"));
+            Assert.Contains("id='txtR_1' value='R17'", await Site.Call(Page, "ShowSemesters", "1"));
+
+            Assert.Equal("Success", await Site.Call(Page, "UpdateBatchAndRegulation", new[] { 1 }, new[] { "2026" }, new[] { "R18" }, "1", new[] { "2026" }, new[] { 1 }));
+            Assert.Equal("[{\"courseid\":1,\"batch\":2026,\"regulation\":\"R18\",\"examsystem\":\"G\"}]", await Site.Call(Page, "ShowBatchRegulationAndExam", "1", "2026"));
+        }
+
+        [Fact]
+        public async Task SmtpDetailsAreSavedWithTheirPasswordEncrypted()
+        {
+            const string page = "Admin/smtpdetails.aspx";
+            Assert.Contains(">&nbsp;here&nbsp;</a>to set SMTP details", await Site.Call(page, "ShowSMTPDetails", "E"));
+            Assert.Equal("Success", await Site.Call(page, "SaveSMTPDetails", "smtp.college.test", "office@college.test", "s3cret<1>", "E"));
+            string details = await Site.Call(page, "ShowSMTPDetails", "E");
+            Assert.Contains("<span id='spnaddress'>smtp.college.test</span>", details);
+            Assert.Contains("value=\"s3cret&lt;1&gt;\"", details);
+            Assert.Contains("to set SMTP details", await Site.Call(page, "ShowSMTPDetails", "F"));
+
+            ProcessStartInfo psql = new ProcessStartInfo("psql", "-h 127.0.0.1 -U cap -d cap -tAc \"select SmtpPassword from tblSMTPDetails where Module='E'\"") { RedirectStandardOutput = true };
+            psql.Environment["PGPASSWORD"] = "cap";
+            string stored = Process.Start(psql).StandardOutput.ReadToEnd().Trim();
+            Assert.NotEqual("", stored);
+            Assert.DoesNotContain("s3cret", stored);
+            System.Convert.FromBase64String(stored);
+        }
+    }
+}
