@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Text;
 using Npgsql;
 
 namespace NsCAPDAL
@@ -94,8 +96,7 @@ namespace NsCAPDAL
         /// </summary>
         public string ImportSubjectsData(int courseId, string regulation, DataTable subjects, string sessionId)
         {
-            string missing = null;
-            string result = Execute(delegate(NpgsqlConnection connection)
+            return Execute(delegate(NpgsqlConnection connection)
             {
                 foreach (DataRow row in subjects.Rows)
                 {
@@ -103,15 +104,13 @@ namespace NsCAPDAL
                     object branchId = row["Branch"].ToString() == "" ? 0 : Command(connection, "select BranchId from tblBranches where CourseId=@p0 and BranchName=@p1", courseId, row["Branch"]).ExecuteScalar();
                     if (semesterId == null || branchId == null)
                     {
-                        missing = "No such branch or semester: " + row["Branch"] + " " + row["Semester"];
-                        throw new ArgumentException(missing);
+                        throw new ArgumentException("No such branch or semester: " + row["Branch"] + " " + row["Semester"]);
                     }
                     Command(connection, "insert into tblSubjects(SubjectCode, CourseId, BranchId, SemesterId, SubjectName, ShortForm, SubjectType, Credits, SessionsPerWeek, NoOfUnits, Regulation, intmaxmarks, intpassmarks, totalintmaxmarks, totalintpassmarks, extmaxmarks, extpassmarks, fullmaxmarks, totalpassmarks, displayorder) values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p11,@p12,@p13,@p14,@p11+@p13,@p15,@p16)",
                         row["SubjectCode"], courseId, branchId, semesterId, row["SubjectFullName"], row["ShortName"], row["SubjectType"], row["Credits"], row["NoOfSessions"], row["Units"], regulation,
                         row["InternalMaxMarks"], row["InterPassMarks"], row["ExternalMaxMarks"], row["ExternalPassMarks"], row["TotalPassMarks"], row["displayorder"]).ExecuteNonQuery();
                 }
             });
-            return missing ?? result;
         }
         #endregion
 
@@ -274,6 +273,7 @@ namespace NsCAPDAL
             });
         }
 
+        /// <summary>The class rooms (type T; lab rooms come from GetLabRooms).</summary>
         public DataTable GetClassRooms(char subjectType)
         {
             return GetTable("select r.RoomId, r.RoomNo, c.CourseName, coalesce(b.BranchName,'') as Branch, y.YearName, r.SectionId, r.Benches, r.BenchRows, r.BenchColumns, r.CourseId, r.BranchId, r.YearId from tblClassRooms r join tblCourses c on c.CourseId=r.CourseId left join tblBranches b on b.BranchId=r.BranchId left join tblYears y on y.YearId=r.YearId order by r.RoomId");
@@ -572,7 +572,7 @@ namespace NsCAPDAL
         private static string ToPlpgsql(string batch)
         {
             // Split before each statement keyword that stands outside quoted text.
-            System.Collections.Generic.List<string> parts = new System.Collections.Generic.List<string>();
+            List<string> parts = new List<string>();
             int start = 0;
             bool quoted = false;
             for (int i = 0; i < batch.Length; i++)
@@ -589,7 +589,7 @@ namespace NsCAPDAL
             }
             parts.Add(batch.Substring(start).Trim());
 
-            System.Text.StringBuilder body = new System.Text.StringBuilder();
+            StringBuilder body = new StringBuilder();
             for (int i = 0; i < parts.Count; i++)
             {
                 if (parts[i] == "")

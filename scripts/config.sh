@@ -3,4 +3,3 @@ PORT=8080
 FASTCGI_PORT=9000
 ROOT=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
 RUN=/tmp/cap-site
-export MONO_IOMAP=all
