@@ -61,3 +61,20 @@ function validate(event) {
     var key = event.which || event.keyCode;
     if (key >= 32 && (key < 48 || key > 57)) event.preventDefault();
 }
+
+// Date picker of the calendar images: the browser's own, whose choice goes into input as dd/MM/yyyy.
+var Pop = {
+    PopCalendar: function (input) {
+        var picker = document.createElement("input");
+        picker.type = "date";
+        picker.style.position = "absolute";
+        picker.style.opacity = 0;
+        input.parentNode.appendChild(picker);
+        picker.onchange = function () {
+            var parts = picker.value.split("-");
+            input.value = parts[2] + "/" + parts[1] + "/" + parts[0];
+            picker.parentNode.removeChild(picker);
+        };
+        picker.showPicker();
+    }
+};

@@ -50,6 +50,9 @@ namespace CAP.Tests
 
             Assert.Equal("Success", await Site.Call(Page, "UpdateBatchAndRegulation", new[] { 1 }, new[] { "2026" }, new[] { "R18" }, "1", new[] { "2026" }, new[] { 1 }));
             Assert.Equal("[{\"courseid\":1,\"batch\":2026,\"regulation\":\"R18\",\"examsystem\":\"G\"}]", await Site.Call(Page, "ShowBatchRegulationAndExam", "1", "2026"));
+
+            Assert.Equal("Success", await Site.Call(Page, "UpdateBatchRegulationAndExam", "1", "2027", "R'9 if update", "M"));
+            Assert.Contains("\"regulation\":\"R'9 if update\"", await Site.Call(Page, "ShowBatchRegulationAndExam", "1", "2027"));
         }
 
         [Fact]

@@ -16,6 +16,7 @@ namespace CAP.Tests
         {
             HttpClient client = Site.NewClient();
             Assert.Equal("Session expires", await Site.Call(client, "UserMaster.aspx", "delUser", 2));
+            Assert.Equal("Session expires", await Site.Call(client, "UserMaster.aspx", "encPasswordAndSave", "3,", "p|", "2/", "u~"));
             Assert.Contains("Invalid login id or password", await Site.SignIn(client, "admin", "wrong"));
             Assert.Equal("Session expires", await Site.Call(client, "UserMaster.aspx", "updateUser", 2, "x", 1, "x"));
             Assert.Contains("Signed in as admin", await Site.SignIn(client, "admin", "admin123"));
