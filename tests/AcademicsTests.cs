@@ -73,9 +73,9 @@ namespace CAP.Tests
             const string page = "Admin/importsubjects.aspx";
             string html = await Site.Get(page);
             MultipartFormDataContent form = new MultipartFormDataContent();
-            foreach (Match hidden in Regex.Matches(html, "<input type=\"hidden\" name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
+            foreach (var hidden in Site.HiddenFields(html))
             {
-                form.Add(new StringContent(System.Net.WebUtility.HtmlDecode(hidden.Groups[2].Value)), hidden.Groups[1].Value);
+                form.Add(new StringContent(hidden.Value), hidden.Key);
             }
             form.Add(new ByteArrayContent(workbook), "ctl00$CapPlaceHolder$ctlFile", fileName);
             (await Site.Client.PostAsync(page, form)).EnsureSuccessStatusCode();

@@ -38,16 +38,23 @@ namespace CAP.Tests
 
         public static Task<HttpResponseMessage> PostBackResponse(HttpClient client, string page, string html, params (string Name, string Value)[] fields)
         {
-            List<KeyValuePair<string, string>> form = new List<KeyValuePair<string, string>>();
-            foreach (System.Text.RegularExpressions.Match hidden in System.Text.RegularExpressions.Regex.Matches(html, "<input type=\"hidden\" name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
-            {
-                form.Add(new(hidden.Groups[1].Value, System.Net.WebUtility.HtmlDecode(hidden.Groups[2].Value)));
-            }
+            List<KeyValuePair<string, string>> form = HiddenFields(html);
             foreach ((string name, string value) in fields)
             {
                 form.Add(new(name, value));
             }
             return client.PostAsync(page, new FormUrlEncodedContent(form));
+        }
+
+        /// <summary>The page's hidden fields (__VIEWSTATE and the like), as its form posts them.</summary>
+        public static List<KeyValuePair<string, string>> HiddenFields(string html)
+        {
+            List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+            foreach (System.Text.RegularExpressions.Match hidden in System.Text.RegularExpressions.Regex.Matches(html, "<input type=\"hidden\" name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
+            {
+                fields.Add(new(hidden.Groups[1].Value, System.Net.WebUtility.HtmlDecode(hidden.Groups[2].Value)));
+            }
+            return fields;
         }
 
         /// <summary>A client of its own, with its own session.</summary>
