@@ -65,6 +65,10 @@
             document.getElementById("divEdit").style.display = "block";
         }
         function UpdateUser() {
+            if (document.getElementById("txtLoginId").value == "" || document.getElementById("txtNewPassword").value == "") {
+                ShowMessage("Please enter login id and password");
+                return;
+            }
             Ajax.servicePath = "UserMaster.aspx";
             Ajax.CallServiceSync(function (result) { ShowMessage(result == "Success" ? "Updated" : result); }, "updateUser", document.getElementById("hdnEmpId").value,
                 document.getElementById("txtNewPassword").value, document.getElementById("ddlLevel").value, document.getElementById("txtLoginId").value);

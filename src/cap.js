@@ -18,10 +18,10 @@ function CloseModalPopup(id) {
     if (popup) popup.style.display = "none";
 }
 
-// Today's date as dd/MM/yyyy.
+// Today's date in India (UTC+5:30, as General.ConvertUTCTimeToIndianTime on the server) as dd/MM/yyyy.
 function Today() {
-    var d = new Date();
-    return ("0" + d.getDate()).slice(-2) + "/" + ("0" + (d.getMonth() + 1)).slice(-2) + "/" + d.getFullYear();
+    var d = new Date(Date.now() + 5.5 * 3600000);
+    return ("0" + d.getUTCDate()).slice(-2) + "/" + ("0" + (d.getUTCMonth() + 1)).slice(-2) + "/" + d.getUTCFullYear();
 }
 
 // onkeypress of a text box: no more typing once it holds max characters.

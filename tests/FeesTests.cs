@@ -66,7 +66,10 @@ namespace CAP.Tests
             HttpResponseMessage response = await Site.PostBackResponse(Site.Client, page, await Site.Get(page), ("ctl00$CapPlaceHolder$btnExport", "Export"));
             Assert.Equal("attachment", response.Content.Headers.ContentDisposition.DispositionType);
             string table = await response.Content.ReadAsStringAsync();
-            Assert.Contains("<th>caste</th><th>students</th></thead><tr><td>BC</td><td>2</td></tr><tr><td>OC</td><td>1</td></tr><tr><td>SC</td><td>1</td></tr></table>", table);
+            Assert.Contains("<th>caste</th><th>students</th></thead><tr><td>BC</td><td>2</td></tr><tr><td>OC</td><td>1</td></tr><tr><td>SC</td><td>1</td></tr></table>"
+                + "<table><thead><th>region</th><th>students</th></thead><tr><td>Andhra</td><td>3</td></tr><tr><td>Telangana</td><td>1</td></tr></table>"
+                + "<table><thead><th>status</th><th>students</th></thead><tr><td>Discontinued</td><td>1</td></tr><tr><td>Studying</td><td>3</td></tr></table>"
+                + "<table><thead><th>college</th><th>students</th></thead><tr><td>City Campus</td><td>1</td></tr><tr><td>Main Campus</td><td>3</td></tr></table>", table);
         }
     }
 }

@@ -60,17 +60,17 @@ namespace CAP.Tests
         {
             const string page = "Admin/smtpdetails.aspx";
             Assert.Contains(">&nbsp;here&nbsp;</a>to set SMTP details", await Site.Call(page, "ShowSMTPDetails", "E"));
-            Assert.Equal("Success", await Site.Call(page, "SaveSMTPDetails", "smtp.college.test", "office@college.test", "s3cret<1>", "E"));
+            Assert.Equal("Success", await Site.Call(page, "SaveSMTPDetails", "smtp.college.test", "office@college.test", "s3<cr&#et", "E"));
             string details = await Site.Call(page, "ShowSMTPDetails", "E");
             Assert.Contains("<span id='spnaddress'>smtp.college.test</span>", details);
-            Assert.Contains("value=\"s3cret&lt;1&gt;\"", details);
+            Assert.Contains("value=\"s3&lt;cr&amp;#et\"", details);
             Assert.Contains("to set SMTP details", await Site.Call(page, "ShowSMTPDetails", "F"));
 
             ProcessStartInfo psql = new ProcessStartInfo("psql", "-h 127.0.0.1 -U cap -d cap -tAc \"select SmtpPassword from tblSMTPDetails where Module='E'\"") { RedirectStandardOutput = true };
             psql.Environment["PGPASSWORD"] = "cap";
             string stored = Process.Start(psql).StandardOutput.ReadToEnd().Trim();
             Assert.NotEqual("", stored);
-            Assert.DoesNotContain("s3cret", stored);
+            Assert.DoesNotContain("s3<cr", stored);
             System.Convert.FromBase64String(stored);
         }
     }

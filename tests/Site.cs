@@ -83,7 +83,8 @@ namespace CAP.Tests
             {
                 form.Add(new("a" + i, JsonSerializer.Serialize(args[i])));
             }
-            HttpResponseMessage response = await client.PostAsync(page, new FormUrlEncodedContent(form));
+            string body = await new FormUrlEncodedContent(form).ReadAsStringAsync();
+            HttpResponseMessage response = await client.PostAsync(page, new StringContent(body, System.Text.Encoding.UTF8, "text/plain"));
             return await response.Content.ReadAsStringAsync();
         }
 

@@ -45,7 +45,7 @@ namespace CAP.Tests
         }
 
         [Fact]
-        public void TickedEmployeeIsSavedFromThePage()
+        public void TickedEmployeeIsSavedFromThePageAndNotUpdatedWithoutAPassword()
         {
             using (IWebDriver browser = Site.Browser())
             {
@@ -60,6 +60,11 @@ namespace CAP.Tests
                 row.FindElement(By.CssSelector("input[type=password]")).SendKeys("pass3");
                 browser.FindElement(By.Id("btnSave")).Click();
                 Assert.Equal("Saved", browser.FindElement(By.Id("spnMessage")).Text);
+
+                browser.FindElement(By.Id("rdoExisting")).Click();
+                browser.FindElement(By.XPath("//table[@id='tblExisting']//tr[td='lecturer2']")).FindElement(By.ClassName("editimage")).Click();
+                browser.FindElement(By.Id("btnUpdate")).Click();
+                Assert.Equal("Please enter login id and password", browser.FindElement(By.Id("spnMessage")).Text);
             }
             Assert.Contains("Signed in as lecturer2", Site.SignIn(Site.NewClient(), "lecturer2", "pass3").Result);
         }

@@ -31,10 +31,15 @@ public partial class Admin_exportdata : System.Web.UI.Page
         dataSetforStatusExport = objAdmin.GetDataforStatusExport();
         dataSetforCollegeExport = objAdmin.GetDataforCollegeExport();
 
+        Response.Clear();
+        Response.AddHeader("content-disposition", "attachment;filename=FileName.csv");
+        Response.Charset = "";
+        Response.ContentType = "application/vnd.ms-excel";
         FileToExcel(dataSetforCasteExport.Tables[0]);
         FileToExcel(dataSetforRegionExport.Tables[0]);
         FileToExcel(dataSetforStatusExport.Tables[0]);
         FileToExcel(dataSetforCollegeExport.Tables[0]);
+        Response.End();
     }
 
     private void FileToExcel(DataTable dataTable)
@@ -69,12 +74,7 @@ public partial class Admin_exportdata : System.Web.UI.Page
         str.Append("</table>");
 
 
-        Response.Clear();
-        Response.AddHeader("content-disposition", "attachment;filename=FileName.csv");
-        Response.Charset = "";
-        Response.ContentType = "application/vnd.ms-excel";
         Response.Write(str.ToString());
-        Response.End();
 
 
 

@@ -1,9 +1,11 @@
 // Stand-in for the "Ajax.NET" library that the pages were written against (Ajax.Utility,
 // Ajax.AjaxMethodAttribute, Ajax.HttpSessionStateRequirement). It is not that library: a page
-// registers its type, and a form-encoded POST to the page that names one of the type's
-// [AjaxMethod] methods (field "ajax_method", arguments "a0", "a1", ... as JSON) is answered with
-// the method's result; any other request gets the client object `Ajax` (ajax.js) once.
+// registers its type, and a POST to the page that names one of the type's [AjaxMethod] methods
+// (field "ajax_method", arguments "a0", "a1", ... as JSON) is answered with the method's result;
+// any other request gets the client object `Ajax` (ajax.js) once. The fields come URL-encoded in
+// a text/plain body, not as a form, so that request validation leaves the arguments' text alone.
 using System;
+using System.Collections.Specialized;
 using System.IO;
 using System.Reflection;
 using System.Web;
@@ -36,7 +38,7 @@ namespace Ajax
         {
             HttpContext context = HttpContext.Current;
             Page page = context.Handler as Page;
-            string name = context.Request.Form["ajax_method"];
+            string name = Fields(context)["ajax_method"];
             MethodInfo method = name == null ? null : type.GetMethod(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
             if (method != null && method.IsDefined(typeof(AjaxMethodAttribute), true))
             {
@@ -55,6 +57,26 @@ namespace Ajax
             }
         }
 
+        // The call's fields, read once a request (a page may register several types).
+        private static NameValueCollection Fields(HttpContext context)
+        {
+            NameValueCollection fields = context.Items[typeof(Utility)] as NameValueCollection;
+            if (fields == null)
+            {
+                string body = "";
+                if (context.Request.HttpMethod == "POST" && context.Request.ContentType.StartsWith("text/plain"))
+                {
+                    using (StreamReader reader = new StreamReader(context.Request.InputStream, System.Text.Encoding.UTF8))
+                    {
+                        body = reader.ReadToEnd();
+                    }
+                }
+                fields = HttpUtility.ParseQueryString(body);
+                context.Items[typeof(Utility)] = fields;
+            }
+            return fields;
+        }
+
         private static void Invoke(HttpContext context, Page page, Type type, MethodInfo method)
         {
             HttpResponse response = context.Response;
@@ -67,7 +89,7 @@ namespace Ajax
                 object[] args = new object[parameters.Length];
                 for (int i = 0; i < parameters.Length; i++)
                 {
-                    string raw = context.Request.Form["a" + i];
+                    string raw = Fields(context)["a" + i];
                     args[i] = raw == null ? null : JToken.Parse(raw).ToObject(parameters[i].ParameterType);
                 }
                 object target = method.IsStatic ? null : type.IsInstanceOfType(page) ? page : Activator.CreateInstance(type);

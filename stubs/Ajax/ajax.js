@@ -19,7 +19,7 @@ var Ajax = {
         }
         var xhr = new XMLHttpRequest();
         xhr.open("POST", Ajax.servicePath, async);
-        xhr.setRequestHeader("Content-Type", "application/x-www-form-urlencoded");
+        xhr.setRequestHeader("Content-Type", "text/plain; charset=UTF-8");
         var done = function () {
             var result = xhr.responseText;
             if (xhr.status != 200) {
