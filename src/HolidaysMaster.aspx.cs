@@ -43,7 +43,7 @@ public partial class HolidaysMaster : System.Web.UI.Page
         sbHolidayDetails.Append("<tr class='gvHeaderStyle'><td style='display:none'></td><td>Date</td><td>Name Of The Holiday</td><td style='text-align:right'>No.Of Days</td><td></td><td></td></tr>");
         foreach (DataRow dr in dtHolidaysList.Rows)
         {
-            sbHolidayDetails.Append("<tr align='left'><td style='display:none'>" + dr["HolidayID"].ToString() + "</td><td>" + dr["HDDate"].ToString() + "</td><td>" + dr["HolidayName"].ToString() + "</td>");
+            sbHolidayDetails.Append("<tr align='left'><td style='display:none'>" + dr["HolidayID"].ToString() + "</td><td>" + dr["HDDate"].ToString() + "</td><td>" + HttpUtility.HtmlEncode(dr["HolidayName"].ToString()) + "</td>");
             sbHolidayDetails.Append("<td style='text-align:right'>" + dr["NoOfDays"].ToString() + "</td>");
             sbHolidayDetails.Append("<td><div title='edit' onclick='OnEditHolidaysClick(this)' class='editimage' style='display:" + (AllowEdit ? "block" : "none") + "'></div></td>");
             sbHolidayDetails.Append("<td><div title='delete' " + (AllowDelete ? "" : "style='display:none'") + " onclick='OnDeleteHolidayClick(" + dr["HolidayId"].ToString() + ")' class='deleteimage'></div></td></tr>");

@@ -82,7 +82,7 @@ public partial class LectureHalls : System.Web.UI.Page
                 for (int index = 0; index < count; index++)
                 {
                     DataRow row = classRooms.Rows[index];
-                    html.Append("<tr align='left'><td style='display:none'>" + row["RoomId"].ToString() + "</td><td>" + row["RoomNo"].ToString() + "</td>");
+                    html.Append("<tr align='left'><td style='display:none'>" + row["RoomId"].ToString() + "</td><td>" + System.Web.HttpUtility.HtmlEncode(row["RoomNo"].ToString()) + "</td>");
 
                     // Section ids 1, 2, 3... are shown as letters A, B, C...
                     string section = Convert.ToString((char)(Convert.ToInt16(row["sectionid"]) + 64));
@@ -110,7 +110,7 @@ public partial class LectureHalls : System.Web.UI.Page
                 for (int index = 0; index < count; index++)
                 {
                     DataRow row = labRooms.Tables[0].Rows[index];
-                    html.Append("<tr align='left'><td>" + row["RoomNo"].ToString() + "</td><td>" + row["CourseName"].ToString() + "</td>");
+                    html.Append("<tr align='left'><td>" + System.Web.HttpUtility.HtmlEncode(row["RoomNo"].ToString()) + "</td><td>" + row["CourseName"].ToString() + "</td>");
 
                     DataRow[] labs = labRooms.Tables[1].Select("RoomNo='" + row["RoomNo"].ToString().Replace("'", "''") + "' AND CourseId=" + row["CourseId"].ToString());
                     string labNames = "";

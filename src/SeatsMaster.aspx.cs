@@ -75,9 +75,9 @@ public partial class SeatsMaster : System.Web.UI.Page
             sb.Append("<td style='width:10%' align='right'>Management Seats</td><td style='width:10%' align='center'></td></tr>");
             foreach (DataRow dr in dt.Rows)
             {
-                sb.Append("<tr align='left'><td style='display:none'>" + dr["SNo"].ToString() + "</td>" + "<td style='display:" + (CourseId == 1 ? "block'>" + dr["BranchName"].ToString() : "none'>") + "</td>" + "<td>" + dr["AdmissionType"].ToString() + "</td>");
+                sb.Append("<tr align='left'><td style='display:none'>" + dr["SNo"].ToString() + "</td>" + "<td style='display:" + (CourseId == 1 ? "block'>" + HttpUtility.HtmlEncode(dr["BranchName"].ToString()) : "none'>") + "</td>" + "<td>" + dr["AdmissionType"].ToString() + "</td>");
                 sb.Append("<td align='right'>" + dr["ConvenerSeats"].ToString() + "</td>" + "<td align='right'>" + dr["ManagementSeats"].ToString() + "</td>");
-                sb.Append("<td align='center'><span style='cursor:hand' class='spanLink'  onclick='OnSeatsEditClick(" + SNo.ToString() + ",\"" + dr["BranchName"].ToString() + "\")' style='display:" + (AllowEdit ? "block" : "none") + "'>Edit</span></td></tr>");
+                sb.Append("<td align='center'><span style='cursor:hand;display:" + (AllowEdit ? "block" : "none") + "' class='spanLink'  onclick='OnSeatsEditClick(" + SNo.ToString() + ",\"" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(dr["BranchName"].ToString())) + "\")'>Edit</span></td></tr>");
                 SNo++;
             }
             sb.Append("</table>");

@@ -16,8 +16,8 @@ namespace CAP.Tests
             string id = Regex.Match(list, @"none'>(\d+)</td><td>26/01/2027</td><td>Republic Day</td>").Groups[1].Value;
             Assert.NotEqual("", id);
 
-            Assert.Equal("Success", await Site.Call(page, "SaveHoliday", "U", id, "republic day holiday", "27/01/2027", 2));
-            Assert.Contains("none'>" + id + "</td><td>27/01/2027</td><td>Republic Day Holiday</td><td style='text-align:right'>2</td>", await Site.Call(page, "GetHolidays", true, true));
+            Assert.Equal("Success", await Site.Call(page, "SaveHoliday", "U", id, "republic day & <holiday>", "27/01/2027", 2));
+            Assert.Contains("none'>" + id + "</td><td>27/01/2027</td><td>Republic Day &amp; &lt;Holiday&gt;</td><td style='text-align:right'>2</td>", await Site.Call(page, "GetHolidays", true, true));
 
             Assert.Equal("Success", await Site.Call(page, "DeleteHoliday", id));
             Assert.DoesNotContain("Republic Day", await Site.Call(page, "GetHolidays", true, true));
@@ -49,6 +49,7 @@ namespace CAP.Tests
 
             Assert.Equal("Success", await Site.Call(page, "SaveData", "U", sno, "1", "2", "66", "22", "L"));
             Assert.Contains("none'>" + sno + "</td><td style='display:block'>Electronics</td><td>L</td><td align='right'>66</td><td align='right'>22</td>", await Site.Call(page, "GetSeatsDetails", "1", "true"));
+            Assert.Contains("<span style='cursor:hand;display:none' class='spanLink'", await Site.Call(page, "GetSeatsDetails", "1", "false"));
 
             Assert.Equal("Success", await Site.Call(page, "DeleteSeats", sno));
             Assert.DoesNotContain("none'>" + sno + "</td>", await Site.Call(page, "GetSeatsDetails", "1", "true"));
@@ -57,22 +58,25 @@ namespace CAP.Tests
         [Fact]
         public void SeatsEditFillsTheForm()
         {
+            const string branch = "Civil \"Evening\" <Part-time>";
+            string branchId = Site.Sql("insert into tblBranches(CourseId, BranchName) values (1, '" + branch + "') returning BranchId");
             using (IWebDriver browser = Site.Browser())
             {
                 browser.Navigate().GoToUrl(Site.Url + "SeatsMaster.aspx");
-                browser.FindElement(By.XPath("//select[@id='ctl00_CapPlaceHolder_drpBranch']/option[text()='Computer Science']")).Click();
+                browser.FindElement(By.XPath("//select[@id='ctl00_CapPlaceHolder_drpBranch']/option[text()='" + branch + "']")).Click();
                 browser.FindElement(By.Id("ctl00_CapPlaceHolder_txtConvSeats")).SendKeys("45");
                 browser.FindElement(By.Id("ctl00_CapPlaceHolder_txtMgmtSeats")).SendKeys("15");
                 browser.FindElement(By.Id("btnSave")).Click();
-                Assert.True(Site.Until(() => browser.FindElement(By.Id("divSeats")).Text.Contains("Computer Science D 45 15")));
+                Assert.True(Site.Until(() => browser.FindElement(By.Id("divSeats")).Text.Contains(branch + " D 45 15")));
 
-                browser.FindElement(By.XPath("//tr[td='Computer Science' and td='45']//span[text()='Edit']")).Click();
+                browser.FindElement(By.XPath("//tr[td='" + branch + "' and td='45']//span[text()='Edit']")).Click();
                 Assert.Equal("45", browser.FindElement(By.Id("ctl00_CapPlaceHolder_txtConvSeats")).GetAttribute("value"));
-                Assert.Equal("Computer Science", browser.FindElement(By.CssSelector("#ctl00_CapPlaceHolder_drpBranch option:checked")).Text);
+                Assert.Equal(branch, browser.FindElement(By.CssSelector("#ctl00_CapPlaceHolder_drpBranch option:checked")).Text);
                 ((IJavaScriptExecutor)browser).ExecuteScript("window.confirm = function () { return true; };");
                 browser.FindElement(By.Id("btnDelete")).Click();
-                Assert.True(Site.Until(() => !browser.FindElement(By.Id("divSeats")).Text.Contains("Computer Science D 45 15")));
+                Assert.True(Site.Until(() => !browser.FindElement(By.Id("divSeats")).Text.Contains(branch + " D 45 15")));
             }
+            Site.Sql("delete from tblBranches where BranchId=" + branchId);
         }
 
         [Fact]
@@ -87,16 +91,16 @@ namespace CAP.Tests
             string rooms = await Site.Call(page, "GetRooms", "T", true, true);
             string roomId = Regex.Match(rooms, @"none'>(\d+)</td><td>R101</td><td>B.Tech</td><td title='Computer Science'>Computer Science, B</td><td>I Year</td>").Groups[1].Value;
             Assert.NotEqual("", roomId);
-            Assert.Equal("Success", await Site.Call(page, "InsertClassRoom", roomId, "R102", "1", "2", "2", "T", "40", "4", "10", "", "R101", "1"));
-            Assert.Contains("none'>" + roomId + "</td><td>R102</td><td>B.Tech</td><td title='Electronics'>Electronics, A</td><td>II Year</td>", await Site.Call(page, "GetRooms", "T", true, true));
+            Assert.Equal("Success", await Site.Call(page, "InsertClassRoom", roomId, "R<102>", "1", "2", "2", "T", "40", "4", "10", "", "R101", "1"));
+            Assert.Contains("none'>" + roomId + "</td><td>R&lt;102&gt;</td><td>B.Tech</td><td title='Electronics'>Electronics, A</td><td>II Year</td>", await Site.Call(page, "GetRooms", "T", true, true));
 
-            Assert.Equal("Success", await Site.Call(page, "InsertClassRoom", 0, "LAB1", "1", "0", "0", "L", "0", "0", "0", "CSL1,ECL1,", "LAB1", "1"));
-            Assert.Contains("<td>LAB1</td><td>B.Tech</td><td>CSL1,ECL1,</td>", await Site.Call(page, "GetRooms", "L", true, true));
+            Assert.Equal("Success", await Site.Call(page, "InsertClassRoom", 0, "LAB<1>", "1", "0", "0", "L", "0", "0", "0", "CSL1,ECL1,", "LAB<1>", "1"));
+            Assert.Contains("<td>LAB&lt;1&gt;</td><td>B.Tech</td><td>CSL1,ECL1,</td>", await Site.Call(page, "GetRooms", "L", true, true));
 
-            Assert.Equal("Success", await Site.Call(page, "DeleteRoom", roomId, "R102"));
-            Assert.Equal("Success", await Site.Call(page, "DeleteRoom", 0, "LAB1"));
-            Assert.DoesNotContain("R102", await Site.Call(page, "GetRooms", "T", true, true));
-            Assert.DoesNotContain("LAB1", await Site.Call(page, "GetRooms", "L", true, true));
+            Assert.Equal("Success", await Site.Call(page, "DeleteRoom", roomId, "R<102>"));
+            Assert.Equal("Success", await Site.Call(page, "DeleteRoom", 0, "LAB<1>"));
+            Assert.DoesNotContain("102", await Site.Call(page, "GetRooms", "T", true, true));
+            Assert.DoesNotContain("LAB&lt;1", await Site.Call(page, "GetRooms", "L", true, true));
         }
 
         [Fact]

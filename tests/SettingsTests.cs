@@ -53,6 +53,9 @@ namespace CAP.Tests
 
             Assert.Equal("Success", await Site.Call(Page, "UpdateBatchRegulationAndExam", "1", "2027", "R'9 if update", "M"));
             Assert.Contains("\"regulation\":\"R'9 if update\"", await Site.Call(Page, "ShowBatchRegulationAndExam", "1", "2027"));
+
+            Assert.Equal("Success", await Site.Call(Page, "UpdateBatchAndRegulation", new[] { 1 }, new[] { "2026" }, new[] { "R'19 <b>" }, "1", new[] { "2026" }, new[] { 1 }));
+            Assert.Contains("id='txtR_1' value='R&#39;19 &lt;b&gt;'", await Site.Call(Page, "ShowSemesters", "1"));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Net.Http;
 using System.Text.Json;
 using System.Threading.Tasks;
@@ -86,6 +87,21 @@ namespace CAP.Tests
             string body = await new FormUrlEncodedContent(form).ReadAsStringAsync();
             HttpResponseMessage response = await client.PostAsync(page, new StringContent(body, System.Text.Encoding.UTF8, "text/plain"));
             return await response.Content.ReadAsStringAsync();
+        }
+
+        /// <summary>Runs SQL on the site's database through psql: what it prints, unaligned, without headings.</summary>
+        public static string Sql(string sql)
+        {
+            ProcessStartInfo psql = new ProcessStartInfo("psql") { RedirectStandardOutput = true };
+            foreach (string argument in new[] { "-h", "127.0.0.1", "-U", "cap", "-d", "cap", "-qtAc", sql })
+            {
+                psql.ArgumentList.Add(argument);
+            }
+            psql.Environment["PGPASSWORD"] = "cap";
+            using (Process process = Process.Start(psql))
+            {
+                return process.StandardOutput.ReadToEnd().Trim();
+            }
         }
 
         /// <summary>Waits up to twenty seconds for what the page's asynchronous calls bring.</summary>

@@ -93,9 +93,10 @@ namespace CAP.Tests
             Assert.Contains("<td align='left'>Monday</td><td align='center'>09:00</td>", list);
             Assert.Contains("<td align='left'>Wednesday</td><td align='center'>09:00</td>", list);
 
-            Assert.Equal("Success", await Site.Call(page, "SaveStaffWorkingHours", "09:30", "17:00", "10", "5", "13:00", "13:45", "5", "5", "1", new[] { 3 }));
+            Assert.Equal("Success", await Site.Call(page, "SaveStaffWorkingHours", "09:30", "17:00", "10", "5", "13:00", "<13:45>", "5", "5", "1", new[] { 3 }));
             list = await Site.Call(page, "ShowStaffWorkingHours");
             Assert.Contains("<td align='left'>Wednesday</td><td align='center'>09:30</td>", list);
+            Assert.Contains("<td align='center'>13:00</td><td align='center'>&lt;13:45&gt;</td>", list);
             Assert.Contains("<td align='left'>Monday</td><td align='center'>09:00</td>", list);
 
             Assert.Equal("Success", await Site.Call(page, "RemoveShift", 1, 1));

@@ -170,7 +170,7 @@ public partial class Admin_settings : System.Web.UI.Page {
                 // A stored batch of 0 shows as an empty box so the user sees no batch rather than
                 // a zero.
                 strBuilderSemesters.Append("<td><input type='text' id='txtB_" + semesterId + "' maxlength='4' value='" + (row["Batch"].ToString() == "0" ? "" : row["Batch"].ToString()) + "' maxlength='4' onkeypress='validate(event)' style='width:100px'/></td>");
-                strBuilderSemesters.Append("<td><input type='text' id='txtR_" + semesterId + "' value='" + (row["Regulation"].ToString()).Trim() + "' maxlength='15' style='width:100px' /></td>");
+                strBuilderSemesters.Append("<td><input type='text' id='txtR_" + semesterId + "' value='" + HttpUtility.HtmlEncode((row["Regulation"].ToString()).Trim()) + "' maxlength='15' style='width:100px' /></td>");
                 strBuilderSemesters.Append("<td><input type='text' id='txtAY_" + semesterId + "' value='" + row["accyear"].ToString().Trim() + "' maxlength='4' onkeypress='validate(event)' style='width:100px'/></td>");
                 strBuilderSemesters.Append("</tr>");
             }

@@ -105,12 +105,12 @@ public partial class Admin_staffworkinghours : System.Web.UI.Page {
                 foreach (DataRow row in rows) {
                     str.Append("<tr name='" + row["shiftid"].ToString() + "'>");
                     str.Append("<td align='left'>" + row["dayname"].ToString() + "</td>");
-                    str.Append("<td align='center'>" + row["OnDutyTime"].ToString() + "</td>");
-                    str.Append("<td align='center'>" + row["OffDutyTime"].ToString() + "</td>");
+                    str.Append("<td align='center'>" + HttpUtility.HtmlEncode(row["OnDutyTime"].ToString()) + "</td>");
+                    str.Append("<td align='center'>" + HttpUtility.HtmlEncode(row["OffDutyTime"].ToString()) + "</td>");
                     str.Append("<td align='center'>" + row["LateInAllowance"].ToString() + "</td>");
                     str.Append("<td align='center' style='display:none'>" + row["EarlyOutAllowance"].ToString() + "</td>");
-                    str.Append("<td align='center'>" + row["LBOutTime"].ToString() + "</td>");
-                    str.Append("<td align='center'>" + row["LBInTime"].ToString() + "</td>");
+                    str.Append("<td align='center'>" + HttpUtility.HtmlEncode(row["LBOutTime"].ToString()) + "</td>");
+                    str.Append("<td align='center'>" + HttpUtility.HtmlEncode(row["LBInTime"].ToString()) + "</td>");
                     // Edit passes the day id with the clicked element; delete passes both shift
                     // and day, matching RemoveShift.
                     str.Append("<td align='center'><div class='editimage' onclick='onEditWorkingHoursClick(this," + row["dayid"].ToString() + ")' ></div></td>");
