@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -66,15 +65,18 @@ namespace CAP.Tests
             Assert.Equal("Success", await Site.Call(page, "SaveSMTPDetails", "smtp.college.test", "office@college.test", "s3<cr&#et", "E"));
             string details = await Site.Call(page, "ShowSMTPDetails", "E");
             Assert.Contains("<span id='spnaddress'>smtp.college.test</span>", details);
-            Assert.Contains("value=\"s3&lt;cr&amp;#et\"", details);
+            Assert.Contains("value=\"********\"", details);
+            Assert.DoesNotContain("s3", details);
             Assert.Contains("to set SMTP details", await Site.Call(page, "ShowSMTPDetails", "F"));
 
-            ProcessStartInfo psql = new ProcessStartInfo("psql", "-h 127.0.0.1 -U cap -d cap -tAc \"select SmtpPassword from tblSMTPDetails where Module='E'\"") { RedirectStandardOutput = true };
-            psql.Environment["PGPASSWORD"] = "cap";
-            string stored = Process.Start(psql).StandardOutput.ReadToEnd().Trim();
+            string stored = Site.Sql("select SmtpPassword from tblSMTPDetails where Module='E'");
             Assert.NotEqual("", stored);
             Assert.DoesNotContain("s3<cr", stored);
             System.Convert.FromBase64String(stored);
+
+            Assert.Equal("Success", await Site.Call(page, "SaveSMTPDetails", "mail.college.test", "office@college.test", "", "E"));
+            Assert.Contains("<span id='spnaddress'>mail.college.test</span>", await Site.Call(page, "ShowSMTPDetails", "E"));
+            Assert.Equal(stored, Site.Sql("select SmtpPassword from tblSMTPDetails where Module='E'"));
         }
     }
 }

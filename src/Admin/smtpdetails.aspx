@@ -13,7 +13,7 @@
         function _onEditClick() {
             document.getElementById("txtAddress").value = document.getElementById("spnaddress").innerText;
             document.getElementById("txtUserId").value = document.getElementById("spnid").innerText;
-            document.getElementById("txtPassword").value = document.getElementById("txtp").value;
+            document.getElementById("txtPassword").value = "";
             document.getElementById("divNew").style.display = "block";
             document.getElementById("divSMTP").innerHTML = "";
         }

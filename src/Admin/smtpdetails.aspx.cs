@@ -44,7 +44,7 @@ public partial class Admin_smtpdetails : System.Web.UI.Page
                 sb.Append("<div id='divEdit'><table width='85%' cellspacing='0' cellpadding='2' class='popupTable'>");
                 sb.Append("<tr style='width:30%' align='right'><td>SMTP Address</td><td style='width:1%'>:</td><td align='left'><span id='spnaddress'>" + HttpUtility.HtmlEncode(dr["SmtpAddress"].ToString())+"</span></td></tr>");
                 sb.Append("<tr><td align='right'>User ID</td><td>:</td><td align='left'><span id='spnid'>" +HttpUtility.HtmlEncode(dr["SmtpUserId"].ToString())+"</span></td></tr>");
-                sb.Append("<tr><td align='right'>Password</td><td>:</td><td align='left'><input type='password' id='txtp' readonly='readonly' value=\""+HttpUtility.HtmlEncode(smtppassword)+"\"/></td></tr>");
+                sb.Append("<tr><td align='right'>Password</td><td>:</td><td align='left'><input type='password' id='txtp' readonly='readonly' value=\"" + (smtppassword == "" ? "" : "********") + "\"/></td></tr>");
                 sb.Append("<tr><td colspan='3'><input type='button' value='Edit' class='buttonStyle' onclick='_onEditClick()'/></td></tr>");
                 sb.Append("</table></div>");
             }
@@ -59,8 +59,13 @@ public partial class Admin_smtpdetails : System.Web.UI.Page
     [AjaxMethod]
     public string SaveSMTPDetails(string SMTPAddress, string SMTPUserId, string SMTPPassword, string Module)
     {
+        // The page is never sent the stored password, so an edit that leaves it blank keeps it.
+        bool keepPassword = SMTPPassword == "";
         SMTPPassword = General.EncryptFromBase64String(SMTPPassword, "YOUR_ENCRYPTION_KEY");
         objAdmin = new CAPAdminDAL();
+        DataTable dt = keepPassword ? objAdmin.GetSMTPDetails(Convert.ToChar(Module)) : null;
+        if (dt != null && dt.Rows.Count > 0)
+            SMTPPassword = dt.Rows[0]["SmtpPassword"].ToString();
         return objAdmin.SaveSMTPDetails(SMTPAddress, SMTPUserId, SMTPPassword, Convert.ToChar(Module));        
     }
 }
