@@ -79,6 +79,8 @@ namespace CAP.Tests
             Assert.Contains("<td class='cellBorder'>E001</td><td class='cellBorder'>Site Administrator</td>", report);
 
             report = await Site.Call(page, "ShowAllLogins", "Computer Science|", "1|", Today, Today);
+            string day = DateTime.ParseExact(Today, "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
+            Assert.Contains("STAFF LOGINS FOR DATE RANGE " + day + " - " + day + "<", report);
             Assert.Contains("Department : Computer Science</td></tr><tr align='left'><td class='cellBorder'>1</td><td class='cellBorder'>E001</td>", report);
             Assert.DoesNotContain("E001", await Site.Call(page, "ShowStaffLogins", "1", "1", "01/01/2001", "01/01/2001", "Computer Science"));
         }

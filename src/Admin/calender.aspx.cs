@@ -108,7 +108,7 @@ public partial class Admin_calender : System.Web.UI.Page
         StringBuilder sb = new StringBuilder();
         DataTable dtbl = admDal.GetEvents(strDate);
         // No events yields an empty string.
-        if (dtbl.Rows.Count > 0)
+        if (dtbl != null && dtbl.Rows.Count > 0)
         {
             sb.Append("<table width='60%' cellspacing='1' cellpadding='2' style='border-style:solid;border-width:1px;border-collapse:collapse' class='gvStyle'><tr style='background-color:whitesmoke;color:blue;font-family:Arial;font-size:14px'><td style='width:95%'><b>Events on- " + HttpUtility.HtmlEncode(strDate) + "</b></td>");
             sb.Append("<td align='center' style='border-style:solid;border-width:1px;border-color:white-smoke'><b><span style='font-family:Arial;font-size:14px;color:blue;cursor:hand' onclick='CloseEvtDiv()'>X</span></b></td></tr><tr><td colspan='3'>");

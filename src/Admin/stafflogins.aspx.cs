@@ -110,9 +110,10 @@ public partial class Admin_stafflogins : System.Web.UI.Page
 
         fromDate = General.DateConversion(fromDate);
         toDate = General.DateConversion(toDate);
-        toDate = Convert.ToDateTime(toDate).AddDays(1).ToString("dd-MMM-yyyy");
 
-        DataTable dt = objEmp.GetStaffLogins(0, fromDate, toDate, 0);
+        DataTable dt = objEmp.GetStaffLogins(0, fromDate, Convert.ToDateTime(toDate).AddDays(1).ToString("dd-MMM-yyyy"), 0);
+        if (dt == null)
+            return sb.ToString();
 
         string[] strDepts = strDeptNames.Split('|');
         string[] strDeptId = strDeptIds.Split('|');
