@@ -37,7 +37,7 @@ public partial class LectureHalls : System.Web.UI.Page
             for (int index = 0; index < count; index++)
             {
                 DataRow row = branches.Tables[0].Rows[index];
-                html.Append("<option value='" + row["BranchId"].ToString() + "'>" + row["BranchName"].ToString() + "</option>");
+                html.Append("<option value='" + row["BranchId"].ToString() + "'>" + System.Web.HttpUtility.HtmlEncode(row["BranchName"].ToString()) + "</option>");
             }
             html.Append("</select>");
 
@@ -86,7 +86,7 @@ public partial class LectureHalls : System.Web.UI.Page
 
                     // Section ids 1, 2, 3... are shown as letters A, B, C...
                     string section = Convert.ToString((char)(Convert.ToInt16(row["sectionid"]) + 64));
-                    html.Append("<td>" + row["CourseName"].ToString() + "</td><td title='" + row["branch"].ToString() + "'>" + row["Branch"].ToString() + ", " + section + "</td><td>" + row["YearName"].ToString() + "</td>");
+                    html.Append("<td>" + row["CourseName"].ToString() + "</td><td title='" + System.Web.HttpUtility.HtmlEncode(row["branch"].ToString()) + "'>" + System.Web.HttpUtility.HtmlEncode(row["Branch"].ToString()) + ", " + section + "</td><td>" + row["YearName"].ToString() + "</td>");
 
                     html.Append("<td style='display:none'>" + row["Benches"].ToString() + "</td><td style='display:none'>" + row["BenchRows"].ToString() + "</td><td style='display:none'>" + row["BenchColumns"].ToString() + "</td>");
                     html.Append("<td style='width:10%'><div class='editimage' title='edit'  onclick='OnRoomEditClick(" + index.ToString() + "," + row["sectionid"].ToString() + ")' style='display:" + (AllowEdit ? "block" : "none") + "'></div></td>");

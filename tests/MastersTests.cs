@@ -83,16 +83,18 @@ namespace CAP.Tests
         public async Task ClassRoomAndLabRoomAreSavedListedEditedAndDeleted()
         {
             const string page = "LectureHalls.aspx";
+            string branchId = Site.Sql("insert into tblBranches(CourseId, BranchName) values (1, 'Civil <Evening>') returning BranchId");
             string[] lists = (await Site.Call(page, "GetBranchesAndSemesters", "1")).Split('~');
             Assert.Contains(">Computer Science</option>", lists[0]);
+            Assert.Contains(">Civil &lt;Evening&gt;</option>", lists[0]);
             Assert.Contains(">II Year</option>", lists[1]);
 
             Assert.Equal("Success", await Site.Call(page, "InsertClassRoom", 0, "R101", "1", "1", "1", "T", "30", "3", "10", "", "R101", "2"));
             string rooms = await Site.Call(page, "GetRooms", "T", true, true);
             string roomId = Regex.Match(rooms, @"none'>(\d+)</td><td>R101</td><td>B.Tech</td><td title='Computer Science'>Computer Science, B</td><td>I Year</td>").Groups[1].Value;
             Assert.NotEqual("", roomId);
-            Assert.Equal("Success", await Site.Call(page, "InsertClassRoom", roomId, "R<102>", "1", "2", "2", "T", "40", "4", "10", "", "R101", "1"));
-            Assert.Contains("none'>" + roomId + "</td><td>R&lt;102&gt;</td><td>B.Tech</td><td title='Electronics'>Electronics, A</td><td>II Year</td>", await Site.Call(page, "GetRooms", "T", true, true));
+            Assert.Equal("Success", await Site.Call(page, "InsertClassRoom", roomId, "R<102>", "1", "2", branchId, "T", "40", "4", "10", "", "R101", "1"));
+            Assert.Contains("none'>" + roomId + "</td><td>R&lt;102&gt;</td><td>B.Tech</td><td title='Civil &lt;Evening&gt;'>Civil &lt;Evening&gt;, A</td><td>II Year</td>", await Site.Call(page, "GetRooms", "T", true, true));
 
             Assert.Equal("Success", await Site.Call(page, "InsertClassRoom", 0, "LAB<1>", "1", "0", "0", "L", "0", "0", "0", "CSL1,ECL1,", "LAB<1>", "1"));
             Assert.Contains("<td>LAB&lt;1&gt;</td><td>B.Tech</td><td>CSL1,ECL1,</td>", await Site.Call(page, "GetRooms", "L", true, true));
@@ -101,6 +103,7 @@ namespace CAP.Tests
             Assert.Equal("Success", await Site.Call(page, "DeleteRoom", 0, "LAB<1>"));
             Assert.DoesNotContain("102", await Site.Call(page, "GetRooms", "T", true, true));
             Assert.DoesNotContain("LAB&lt;1", await Site.Call(page, "GetRooms", "L", true, true));
+            Site.Sql("delete from tblBranches where BranchId=" + branchId);
         }
 
         [Fact]
