@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Text;
+using System.Web;
 using NsCAPDAL;
 
 public partial class LectureHalls : System.Web.UI.Page
@@ -37,7 +38,7 @@ public partial class LectureHalls : System.Web.UI.Page
             for (int index = 0; index < count; index++)
             {
                 DataRow row = branches.Tables[0].Rows[index];
-                html.Append("<option value='" + row["BranchId"].ToString() + "'>" + System.Web.HttpUtility.HtmlEncode(row["BranchName"].ToString()) + "</option>");
+                html.Append("<option value='" + row["BranchId"].ToString() + "'>" + HttpUtility.HtmlEncode(row["BranchName"].ToString()) + "</option>");
             }
             html.Append("</select>");
 
@@ -82,11 +83,11 @@ public partial class LectureHalls : System.Web.UI.Page
                 for (int index = 0; index < count; index++)
                 {
                     DataRow row = classRooms.Rows[index];
-                    html.Append("<tr align='left'><td style='display:none'>" + row["RoomId"].ToString() + "</td><td>" + System.Web.HttpUtility.HtmlEncode(row["RoomNo"].ToString()) + "</td>");
+                    html.Append("<tr align='left'><td style='display:none'>" + row["RoomId"].ToString() + "</td><td>" + HttpUtility.HtmlEncode(row["RoomNo"].ToString()) + "</td>");
 
                     // Section ids 1, 2, 3... are shown as letters A, B, C...
                     string section = Convert.ToString((char)(Convert.ToInt16(row["sectionid"]) + 64));
-                    html.Append("<td>" + row["CourseName"].ToString() + "</td><td title='" + System.Web.HttpUtility.HtmlEncode(row["branch"].ToString()) + "'>" + System.Web.HttpUtility.HtmlEncode(row["Branch"].ToString()) + ", " + section + "</td><td>" + row["YearName"].ToString() + "</td>");
+                    html.Append("<td>" + row["CourseName"].ToString() + "</td><td title='" + HttpUtility.HtmlEncode(row["branch"].ToString()) + "'>" + HttpUtility.HtmlEncode(row["Branch"].ToString()) + ", " + section + "</td><td>" + row["YearName"].ToString() + "</td>");
 
                     html.Append("<td style='display:none'>" + row["Benches"].ToString() + "</td><td style='display:none'>" + row["BenchRows"].ToString() + "</td><td style='display:none'>" + row["BenchColumns"].ToString() + "</td>");
                     html.Append("<td style='width:10%'><div class='editimage' title='edit'  onclick='OnRoomEditClick(" + index.ToString() + "," + row["sectionid"].ToString() + ")' style='display:" + (AllowEdit ? "block" : "none") + "'></div></td>");
@@ -110,7 +111,7 @@ public partial class LectureHalls : System.Web.UI.Page
                 for (int index = 0; index < count; index++)
                 {
                     DataRow row = labRooms.Tables[0].Rows[index];
-                    html.Append("<tr align='left'><td>" + System.Web.HttpUtility.HtmlEncode(row["RoomNo"].ToString()) + "</td><td>" + row["CourseName"].ToString() + "</td>");
+                    html.Append("<tr align='left'><td>" + HttpUtility.HtmlEncode(row["RoomNo"].ToString()) + "</td><td>" + row["CourseName"].ToString() + "</td>");
 
                     DataRow[] labs = labRooms.Tables[1].Select("RoomNo='" + row["RoomNo"].ToString().Replace("'", "''") + "' AND CourseId=" + row["CourseId"].ToString());
                     string labNames = "";
