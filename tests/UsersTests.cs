@@ -53,6 +53,7 @@ namespace CAP.Tests
                 browser.FindElement(By.Id("ctl00_CapPlaceHolder_txtUserName")).SendKeys("admin");
                 browser.FindElement(By.Id("ctl00_CapPlaceHolder_txtPassword")).SendKeys("admin123");
                 browser.FindElement(By.Id("ctl00_CapPlaceHolder_btnLogin")).Click();
+                Assert.True(Site.Until(() => browser.FindElement(By.Id("ctl00_CapPlaceHolder_lblMessage")).Text == "Signed in as admin"));
                 browser.Navigate().GoToUrl(Site.Url + "UserMaster.aspx");
                 IWebElement row = browser.FindElement(By.XPath("//table[@id='tblNew']//tr[td='Lecturer Two']"));
                 row.FindElement(By.Id("chkSelect")).Click();
