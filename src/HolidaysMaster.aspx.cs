@@ -29,8 +29,7 @@ public partial class HolidaysMaster : System.Web.UI.Page
         HolidayName = General.ToProperCase(HolidayName);
         dalHoliday = new NsCAPDAL.CAPAdminDAL();
         HolidayDate =General.DateConversion(HolidayDate);
-        string HolidaySaveStatus = dalHoliday.InsertUpdateHoliDay(char.Parse(Mode), HolidayId, HolidayName, HolidayDate, NoOfDays);
-        return HolidaySaveStatus;
+        return dalHoliday.InsertUpdateHoliDay(char.Parse(Mode), HolidayId, HolidayName, HolidayDate, NoOfDays);
     }
 
     [Ajax.AjaxMethod()]
@@ -56,8 +55,7 @@ public partial class HolidaysMaster : System.Web.UI.Page
     public string DeleteHoliday(int HolidayId)
     {
         dalHoliday = new NsCAPDAL.CAPAdminDAL();
-        string DeleteHolidayStatus = dalHoliday.DeleteHoliDay(HolidayId);
-        return DeleteHolidayStatus;
+        return dalHoliday.DeleteHoliDay(HolidayId);
     }
 
 }

@@ -60,8 +60,7 @@ public partial class LectureHalls : System.Web.UI.Page
     public string InsertClassRoom(int SNo, string RoomNo, int CourseId, int YearId, int BranchId, string SubjectType, int NoOfBenches, int NoOfColumns, int NoOfRows, string LabCodes, string OldRoomNo, int sectionId)
     {
         objAdmin = new CAPAdminDAL();
-        string result = objAdmin.InsertUpdateClassRoom(SNo, RoomNo, CourseId, YearId, char.Parse(SubjectType), LabCodes, NoOfBenches, NoOfRows, NoOfColumns, BranchId, OldRoomNo, sectionId);
-        return result;
+        return objAdmin.InsertUpdateClassRoom(SNo, RoomNo, CourseId, YearId, char.Parse(SubjectType), LabCodes, NoOfBenches, NoOfRows, NoOfColumns, BranchId, OldRoomNo, sectionId);
     }
 
     [Ajax.AjaxMethod]

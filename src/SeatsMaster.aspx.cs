@@ -51,16 +51,13 @@ public partial class SeatsMaster : System.Web.UI.Page
     public DataSet GetBranches(int CourseId)
     {
         CAPAdminDAL obj = new CAPAdminDAL();
-        DataSet dsBranches = obj.GetBranches(CourseId);
-
-        return dsBranches;
+        return obj.GetBranches(CourseId);
     }
     [Ajax.AjaxMethod()]
     public string SaveData(string Mode, int SNo, int CourseId, int BranchId, int ConvenerSeats, int ManagementSeats, string AdmissionType)
     {
         CAPAdminDAL obj = new CAPAdminDAL();
-        string Status = obj.InsertUpdateSeatDetails(char.Parse(Mode), SNo, CourseId, BranchId, ConvenerSeats, ManagementSeats, char.Parse(AdmissionType));
-        return Status;
+        return obj.InsertUpdateSeatDetails(char.Parse(Mode), SNo, CourseId, BranchId, ConvenerSeats, ManagementSeats, char.Parse(AdmissionType));
     }
     [Ajax.AjaxMethod()]
     public string GetSeatsDetails(int CourseId, bool AllowEdit)
@@ -88,7 +85,6 @@ public partial class SeatsMaster : System.Web.UI.Page
     public string DeleteSeats(int SNo)
     {
         CAPAdminDAL obj = new CAPAdminDAL();
-        string Status = obj.DeleteSeatDetails(SNo);
-        return Status;
+        return obj.DeleteSeatDetails(SNo);
     }
 }

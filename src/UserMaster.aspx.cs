@@ -43,16 +43,13 @@ public partial class UserMaster : System.Web.UI.Page
     [Ajax.AjaxMethod]
     public DataTable UserLevelsToddl()
     {
-        DataTable dt = new DataTable();
-        dt = capobj.GetUserLevels();
-        return dt;
+        return capobj.GetUserLevels();
     }
     [Ajax.AjaxMethod]
     public string fillEmployeeCodeByType(bool newOrExist,string emptype,bool AllowEdit, bool AllowDelete,string empName, int departmentid)
     {
         StringBuilder strBuild = new StringBuilder();
-        DataTable dt = new DataTable();
-        dt = capobj.GetEmployeesWithLevels(newOrExist, char.Parse(emptype),empName,departmentid);
+        DataTable dt = capobj.GetEmployeesWithLevels(newOrExist, char.Parse(emptype),empName,departmentid);
         if (dt != null)
         {
             if (dt.Rows.Count > 0)
@@ -124,8 +121,6 @@ public partial class UserMaster : System.Web.UI.Page
         {
             try
             {
-                string str = "";
-                string psds = "";
                 string[] empId = empIds.Split(Char.Parse(","));
                 string[] txtPassword = txtpsds.Split(Char.Parse("|"));
                 string[] lvlId = lvlIds.Split(Char.Parse("/"));
@@ -137,18 +132,15 @@ public partial class UserMaster : System.Web.UI.Page
                 dt.Columns.Add("UserName", Type.GetType("System.String"));
                 for (int i = 0; i < empId.Length - 1; i++)
                 {
-                    psds = General.EncryptFromBase64String(txtPassword[i]);
                     DataRow dr = dt.NewRow();
-                    dr["EmployeeId"] = empId[i].ToString();
-                    dr["Password"] = psds.ToString();
-                    dr["LevelID"] = int.Parse(lvlId[i].ToString());
+                    dr["EmployeeId"] = empId[i];
+                    dr["Password"] = General.EncryptFromBase64String(txtPassword[i]);
+                    dr["LevelID"] = int.Parse(lvlId[i]);
                     dr["UserName"] = userNames[i];
                     dt.Rows.Add(dr);
 
                 }
-                str = capobj.InsertUser(dt, empIds.Substring(0, empIds.Length - 1));
-
-                return str;
+                return capobj.InsertUser(dt, empIds.Substring(0, empIds.Length - 1));
             }
             catch (Exception ex)
             {
@@ -167,10 +159,7 @@ public partial class UserMaster : System.Web.UI.Page
         if (Session["LevelId"] != null)
         {
             CAPAdminDAL dal = new CAPAdminDAL();
-            string pasd = General.EncryptFromBase64String(psd);
-            String seat = dal.UpdateUserPassword(empid, pasd, lvlId, UserName);
-
-            return seat;
+            return dal.UpdateUserPassword(empid, General.EncryptFromBase64String(psd), lvlId, UserName);
         }
         else
         {
@@ -183,8 +172,7 @@ public partial class UserMaster : System.Web.UI.Page
         if (Session["LevelId"] != null)
         {
             CAPAdminDAL dal = new CAPAdminDAL();
-            string result = dal.DeleteUser(empid);
-            return result;
+            return dal.DeleteUser(empid);
         }
         else
         {

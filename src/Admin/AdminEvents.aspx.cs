@@ -31,15 +31,13 @@ public partial class AdminEvents : System.Web.UI.Page
     [Ajax.AjaxMethod]
     public string insertEvent(string eventDt, string eventTime, string eventName, int serialNo)
     {
-        string result = dal.InsertEvent(General.DateConversion(eventDt), eventTime, eventName, serialNo);
-        return result;
+        return dal.InsertEvent(General.DateConversion(eventDt), eventTime, eventName, serialNo);
     }
     [Ajax.AjaxMethod]
     public string getEvents(string EvtDt, bool AllowEdit , bool AllowDelete)
     {
         StringBuilder strBuild = new StringBuilder();
-        DataTable dt = new DataTable();
-        dt = dal.GetEvents(General.DateConversion(EvtDt));
+        DataTable dt = dal.GetEvents(General.DateConversion(EvtDt));
         int i;
         if (dt.Rows.Count > 0)
         {
@@ -64,8 +62,7 @@ public partial class AdminEvents : System.Web.UI.Page
     [Ajax.AjaxMethod]
     public string delEvent(int SNO, string evtDate)
     {
-        string result = dal.DeleteEvent(General.DateConversion(evtDate), SNO);
-        return result;
+        return dal.DeleteEvent(General.DateConversion(evtDate), SNO);
     }
 
 }

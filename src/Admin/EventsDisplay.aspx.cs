@@ -30,16 +30,14 @@ public partial class EventsDisplay : System.Web.UI.Page
     public string insertEvent( string eventTime, string eventName, int serialNo)
     {
         string date = General.ConvertUTCTimeToIndianTime().ToString("dd-MMM-yyyy");
-        string result = dal.InsertEvent(date, eventTime, eventName, serialNo);
-        return result;
+        return dal.InsertEvent(date, eventTime, eventName, serialNo);
     }
     [Ajax.AjaxMethod]
     public string getEvents()
     {
         StringBuilder strBuild = new StringBuilder();
-        DataTable dt = new DataTable();
         string date = General.ConvertUTCTimeToIndianTime().ToString("dd-MMM-yyyy");
-        dt = dal.GetEvents(date);
+        DataTable dt = dal.GetEvents(date);
         if (dt.Rows.Count > 0)
         {
             strBuild.Append("<table width='100%' id='tblEvents'><tr class='gvHeaderStyle' align='left'><td style='display:none'>SerialNo</td><td style='width:55%'>Appointment</td><td style='width:25%'>Time</td><td></td><td></td></tr>");
@@ -62,8 +60,7 @@ public partial class EventsDisplay : System.Web.UI.Page
     public string delEvent(int SNO)
     {
         string date = General.ConvertUTCTimeToIndianTime().ToString("dd-MMM-yyyy");
-        string result = dal.DeleteEvent(date, SNO);
-        return result;
+        return dal.DeleteEvent(date, SNO);
     }
 
 

@@ -67,8 +67,7 @@ public partial class Admin_academiccalender : System.Web.UI.Page
 
         objAdmin = new CAPAdminDAL();
 
-        string SaveStatus = objAdmin.InsertAcademicCalendar(dt, string.Join(",", SemesterIds));
-        return SaveStatus;
+        return objAdmin.InsertAcademicCalendar(dt, string.Join(",", SemesterIds));
     }
 
     [Ajax.AjaxMethod()]

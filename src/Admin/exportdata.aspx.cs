@@ -20,16 +20,10 @@ public partial class Admin_exportdata : System.Web.UI.Page
     protected void btnExport_Click(object sender, EventArgs e)
     {
         objAdmin = new NsCAPDAL.CAPAdminDAL();
-        DataSet dataSetforCasteExport = new DataSet();
-        DataSet dataSetforRegionExport = new DataSet();
-        DataSet dataSetforStatusExport = new DataSet();
-        DataSet dataSetforCollegeExport = new DataSet();
-
-
-        dataSetforCasteExport =  objAdmin.GetDataforCasteExport();
-        dataSetforRegionExport = objAdmin.GetDataforRegionExport();
-        dataSetforStatusExport = objAdmin.GetDataforStatusExport();
-        dataSetforCollegeExport = objAdmin.GetDataforCollegeExport();
+        DataSet dataSetforCasteExport = objAdmin.GetDataforCasteExport();
+        DataSet dataSetforRegionExport = objAdmin.GetDataforRegionExport();
+        DataSet dataSetforStatusExport = objAdmin.GetDataforStatusExport();
+        DataSet dataSetforCollegeExport = objAdmin.GetDataforCollegeExport();
 
         Response.Clear();
         Response.AddHeader("content-disposition", "attachment;filename=FileName.csv");

@@ -34,18 +34,14 @@ public partial class Admin_newsandevents : System.Web.UI.Page
             mode = "U";
         }
 
-        string returnText = dal.InsertUpdateDeleteNewsEvent(serialNo, eventName, mode);
-
-        return returnText;
+        return dal.InsertUpdateDeleteNewsEvent(serialNo, eventName, mode);
     }
 
     [AjaxMethod]
     public string getEvents(bool AllowEdit, bool AllowDelete)
     {
         StringBuilder sbPageBldr = new StringBuilder();
-        DataTable dtEvents = new DataTable();
-
-        dtEvents = dal.GetNewsEvents();
+        DataTable dtEvents = dal.GetNewsEvents();
         if (dtEvents.Rows.Count > 0)
         {
             sbPageBldr.Append("<table width='90%' cellspacing='0' cellpadding='1' class='popupTable' id='tblevents'  >");
@@ -73,9 +69,6 @@ public partial class Admin_newsandevents : System.Web.UI.Page
     [AjaxMethod]
     public string delEvent(int SNO)
     {
-        string returnText = dal.InsertUpdateDeleteNewsEvent(SNO, "", "D");
-
-
-        return returnText;
+        return dal.InsertUpdateDeleteNewsEvent(SNO, "", "D");
     }
 }
