@@ -121,10 +121,10 @@ public partial class UserMaster : System.Web.UI.Page
         {
             try
             {
-                string[] empId = empIds.Split(Char.Parse(","));
-                string[] txtPassword = txtpsds.Split(Char.Parse("|"));
-                string[] lvlId = lvlIds.Split(Char.Parse("/"));
-                string[] userNames = UserNames.Split(Char.Parse("~"));
+                string[] empId = empIds.Split(',');
+                string[] txtPassword = txtpsds.Split('|');
+                string[] lvlId = lvlIds.Split('/');
+                string[] userNames = UserNames.Split('~');
                 DataTable dt = new DataTable();
                 dt.Columns.Add("EmployeeId", Type.GetType("System.String"));
                 dt.Columns.Add("Password", Type.GetType("System.String"));

@@ -13,10 +13,10 @@ public partial class Admin_calender : System.Web.UI.Page
 
         StringBuilder sbTbl = new StringBuilder("<table width='100%'><tr class='gvHeaderStyle' style='height:50px'><td>MonDay</td><td>Tuesday</td><td>Wednesday</td><td>Thursday</td><td>Friday</td><td>Saturday</td><td>Sunday</td></tr>");
         DateTime dt = General.ConvertUTCTimeToIndianTime();
-        int lstDay = DateTime.DaysInMonth(General.ConvertUTCTimeToIndianTime().Year, General.ConvertUTCTimeToIndianTime().Month);
+        int lstDay = DateTime.DaysInMonth(dt.Year, dt.Month);
         // Today minus today's day number lands on the last day of the previous month, so this is
         // that day's weekday name.
-        string curDay = General.ConvertUTCTimeToIndianTime().AddDays(-Convert.ToDouble(dt.Day)).DayOfWeek.ToString();
+        string curDay = dt.AddDays(-dt.Day).DayOfWeek.ToString();
         // Monday=1 … Sunday=0 here, which equals the count of blank leading cells: a previous
         // month ending Wednesday (3) gives three blanks, and day 1 falls on Thursday.
         int curDayNo = getweekDayNo(curDay) % 7;
@@ -38,7 +38,7 @@ public partial class Admin_calender : System.Web.UI.Page
                 curDayNo = 1;
             }
             // Each day's date is taken relative to today, so every cell is in the current month.
-            DateTime dtDate = General.ConvertUTCTimeToIndianTime().AddDays(Convert.ToDouble(i - dt.Day));
+            DateTime dtDate = dt.AddDays(i - dt.Day);
             // One event lookup per day of the month, keyed by the same dd-MMM-yyyy text that the
             // click handler passes back.
             DataTable dtbl = admDal.GetEvents(dtDate.ToString("dd-MMM-yyyy"));

@@ -53,8 +53,8 @@ public partial class Admin_newsandevents : System.Web.UI.Page
             {
                 sbPageBldr.Append("<tr align='left'><td style='display:none'>" + HttpUtility.HtmlEncode(dtEvents.Rows[i]["Slno"].ToString()) + "</td>");
                 sbPageBldr.Append("<td>" + HttpUtility.HtmlEncode(dtEvents.Rows[i]["EventDesc"].ToString()) + "</td>");
-                sbPageBldr.Append("<td style='width=10%'><div class='editimage' title='edit' onclick='editClick(this)' style='display:" + (AllowEdit == true ? "block" : "none") + "'></div></td>");
-                sbPageBldr.Append("<td style='width=10%'><div class='deleteimage' title='delete' onclick='eventDel(" + dtEvents.Rows[i]["slno"].ToString() + ")' style='display:" + (AllowDelete == true ? "block" : "none") + "'></div></td></tr>");
+                sbPageBldr.Append("<td style='width=10%'><div class='editimage' title='edit' onclick='editClick(this)' style='display:" + (AllowEdit ? "block" : "none") + "'></div></td>");
+                sbPageBldr.Append("<td style='width=10%'><div class='deleteimage' title='delete' onclick='eventDel(" + dtEvents.Rows[i]["slno"].ToString() + ")' style='display:" + (AllowDelete ? "block" : "none") + "'></div></td></tr>");
             }
 
             sbPageBldr.Append("</table>");
