@@ -29,11 +29,11 @@ public partial class Admin_applystudentfees : System.Web.UI.Page
             ddlCourse.DataSource = objAdmin.GetCourses(false)[0];
             ddlCourse.DataBind();
             ddlCourse.Attributes.Add("onchange","_fillYears(this)");
-            int c = General.ConvertUTCTimeToIndianTime().Year;
+            int batch = General.ConvertUTCTimeToIndianTime().Year;
             for (int i = 1; i <= 10; i++)
             {
-                ddlBatch.Items.Add(new ListItem(c.ToString(), c.ToString()));
-                c--;
+                ddlBatch.Items.Add(new ListItem(batch.ToString(), batch.ToString()));
+                batch--;
             }
         }
     }

@@ -16,10 +16,10 @@ public partial class Admin_calender : System.Web.UI.Page
         int lstDay = DateTime.DaysInMonth(dt.Year, dt.Month);
         // Today minus today's day number lands on the last day of the previous month, so this is
         // that day's weekday name.
-        string curDay = dt.AddDays(-dt.Day).DayOfWeek.ToString();
+        string prevMonthLastDay = dt.AddDays(-dt.Day).DayOfWeek.ToString();
         // Monday=1 … Sunday=0 here, which equals the count of blank leading cells: a previous
         // month ending Wednesday (3) gives three blanks, and day 1 falls on Thursday.
-        int curDayNo = getweekDayNo(curDay) % 7;
+        int curDayNo = getweekDayNo(prevMonthLastDay) % 7;
         bool firstRecord = true;
         sbTbl.Append("<tr style='height:50px'>");
         for (int j = 0; j < curDayNo; j++)

@@ -24,10 +24,10 @@ public partial class Admin_feetypemapping : System.Web.UI.Page {
         if (!IsPostBack) {
             // The batch list holds five years ending with the current year in Indian time; in 2024
             // that is 2020 to 2024.
-            int presentYear = General.ConvertUTCTimeToIndianTime().Year - 4;
+            int batch = General.ConvertUTCTimeToIndianTime().Year - 4;
             for (int i = 1; i < 6; i++) {
-                this.ddlBatch.Items.Add(presentYear.ToString());
-                presentYear = presentYear + 1;
+                ddlBatch.Items.Add(batch.ToString());
+                batch = batch + 1;
             }
             ddlBatch.Attributes.Add("onchange", "_fillFeeTypes()");
 
@@ -39,16 +39,16 @@ public partial class Admin_feetypemapping : System.Web.UI.Page {
             ddlCourse.DataBind();
             ddlCourse.Attributes.Add("onchange", "_fillYears()");
 
-            dtCourse = objAdmin.ShowSeatTypes();
-            DataRow row = dtCourse.NewRow();
+            DataTable dtSeatTypes = objAdmin.ShowSeatTypes();
+            DataRow row = dtSeatTypes.NewRow();
             row["SeatType"] = "-All-";
             // Value 0 means all admission types, and FillFeeTypes then skips the admission-type
             // filter.
             row["SeatTypeValue"] = 0;
-            dtCourse.Rows.InsertAt(row, 0);
+            dtSeatTypes.Rows.InsertAt(row, 0);
             ddlAdmissionType.DataTextField = "SeatType";
             ddlAdmissionType.DataValueField = "SeatTypeValue";
-            ddlAdmissionType.DataSource = dtCourse;
+            ddlAdmissionType.DataSource = dtSeatTypes;
             ddlAdmissionType.DataBind();
             ddlAdmissionType.Attributes.Add("onchange", "_fillFeeTypes()");
 
@@ -81,7 +81,7 @@ public partial class Admin_feetypemapping : System.Web.UI.Page {
     [Ajax.AjaxMethod]
     public string FillFeeTypes(int courseId, string admissionType, int yearId, int batch) {
         StringBuilder str = new StringBuilder();
-        StringBuilder str_ = new StringBuilder();
+        StringBuilder strSubHeads = new StringBuilder();
 
         objAdmin = new CAPAdminDAL();
         DataTable dt = objAdmin.GetFeeTypesByBatch(courseId, batch, yearId);
@@ -102,8 +102,8 @@ public partial class Admin_feetypemapping : System.Web.UI.Page {
                  str.Append("<span class='profileSubHead'>Main Head</span><br/><select id='ddlFeeTypes' size='5' onchange='_showSubFeeTypes(this)'>");
                  // The tilde separates the main-head list from the sub-head table so the client
                  // can split the single response into two parts.
-                 str_.Append("~<table class='popupTable' width='90%' id='tblFeeTypes'>");
-                 str_.Append("<tr><td class='profileSubHead'>Sub Heads</b></td></tr>");
+                 strSubHeads.Append("~<table class='popupTable' width='90%' id='tblFeeTypes'>");
+                 strSubHeads.Append("<tr><td class='profileSubHead'>Sub Heads</b></td></tr>");
 
                 foreach (DataRow row in rows) {                    
 
@@ -113,16 +113,16 @@ public partial class Admin_feetypemapping : System.Web.UI.Page {
                         str.Append("<option value='" + row["FeeTypeId"].ToString() + "'>" + row["FeeName"].ToString() + "</option>");
                     }
 
-                    str_.Append("<tr>");
-                    str_.Append("<td title='N'><div style='float:left'><input type='checkbox' title='" + row["FeeTypeId"].ToString() + "'/></div>");
-                    str_.Append("<div style='float:left;width:10px'></div><div style='float:left'>" + row["FeeName"].ToString() + "</div></td>");
-                    str_.Append("</tr>");
+                    strSubHeads.Append("<tr>");
+                    strSubHeads.Append("<td title='N'><div style='float:left'><input type='checkbox' title='" + row["FeeTypeId"].ToString() + "'/></div>");
+                    strSubHeads.Append("<div style='float:left;width:10px'></div><div style='float:left'>" + row["FeeName"].ToString() + "</div></td>");
+                    strSubHeads.Append("</tr>");
                 }
                 str.Append("</select>");
-                str_.Append("<tr><td align='center'><div style='float:left'><input type='button' value='Save' class='buttonStyle' onclick='_onSaveClick()' id='btnSave'/></div>");
-                str_.Append("<div style='float:left'><input type='button' value='Cancel' class='buttonStyle' disabled='disabled' onclick='_onCancelClick(true)' id='btnCancel'/></div></td></tr>");
-                str_.Append("</table>");
-                str.Append(str_.ToString());
+                strSubHeads.Append("<tr><td align='center'><div style='float:left'><input type='button' value='Save' class='buttonStyle' onclick='_onSaveClick()' id='btnSave'/></div>");
+                strSubHeads.Append("<div style='float:left'><input type='button' value='Cancel' class='buttonStyle' disabled='disabled' onclick='_onCancelClick(true)' id='btnCancel'/></div></td></tr>");
+                strSubHeads.Append("</table>");
+                str.Append(strSubHeads.ToString());
             }
         } else {
             str.Append("<span class='style24'>Sorry, database error !</span>");

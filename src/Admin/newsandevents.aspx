@@ -26,8 +26,8 @@
         }
 
         function addEvent(olist) {
-            var len = olist.value;
-            if (len == '') {
+            var eventText = olist.value;
+            if (eventText == '') {
                 ShowModalPopup("popupmessageEvents", "Please enter Event");
                 return false;
             }
@@ -35,7 +35,7 @@
             Ajax.onError = AjaxFailed;
             Ajax.onTimeout = AjaxFailed;
             Ajax.servicePath = "newsandevents.aspx";
-            Ajax.CallServiceSync(AjaxSucceeded, "insertEvent", len, SNo.value);
+            Ajax.CallServiceSync(AjaxSucceeded, "insertEvent", eventText, SNo.value);
             ClearAllevents();
 
         }
@@ -58,8 +58,8 @@
             getAllEvents();
         }
         function ClearAllevents() {
-            var sMessage = document.getElementById("hdnSNo");
-            sMessage.value = 0;
+            var SNo = document.getElementById("hdnSNo");
+            SNo.value = 0;
             document.getElementById("lstvEvents").value = "";
             document.getElementById('btnSRemove').style.visibility = 'hidden';
 
@@ -77,7 +77,7 @@
     
         }
 
-        function RecommendDelEvent(sNo) {
+        function DeleteEvent(sNo) {
 
             Ajax.onError = AjaxFailed;
             Ajax.onTimeout = AjaxFailed;
@@ -90,7 +90,7 @@
             if (confirm("Are you want to delete") == false) {
                 return;
             }
-            RecommendDelEvent(iSlno);
+            DeleteEvent(iSlno);
             getAllEvents();
         }
     </script>
