@@ -32,7 +32,7 @@ public partial class Admin_rptagentstudents : System.Web.UI.Page
         }
         else
         {
-            // Passing 0 here presumably means "all". GetAgentStudents decides how 0 is treated.
+            // GetAgentStudents takes 0 as "all".
             courseid = 0;
             batch = 0;
             branchid = 0;

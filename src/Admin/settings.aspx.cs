@@ -28,7 +28,7 @@ public partial class Admin_settings : System.Web.UI.Page {
         // available after a postback.
         Ajax.Utility.RegisterTypeForAjax(typeof(Admin_settings));
         if (!IsPostBack) {
-            // The cast throws if the master page has no element with this id.
+            // masterTag is null, and the next line throws, if the master page has no element with this id.
             HtmlGenericControl masterTag = (HtmlGenericControl)Master.FindControl("MasterBody");
             masterTag.Attributes.Add("onload", "_OnBodyLoad()");
 
